@@ -1,6 +1,5 @@
 using System.Linq;
 using Infragistics.Controls.Charts;
-using Infragistics.Shared;
 using System.Runtime.CompilerServices;
 
 namespace Infragistics

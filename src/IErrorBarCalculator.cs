@@ -1,7 +1,6 @@
 using System;
 using System.Linq;
 using Infragistics.Controls.Charts;
-using Infragistics.Shared;
 namespace Infragistics
 {
 	/// <summary>

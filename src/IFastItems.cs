@@ -7,7 +7,6 @@ using System.Windows.Threading;
 using System.Windows;
 using System.Linq;
 using System.Runtime.CompilerServices;
-using Infragistics.Shared;
 
 namespace Infragistics
 {
@@ -245,25 +244,6 @@ namespace Infragistics
 	public interface IVisualData
 	{
 		string Serialize();
-	}
-
-	/// <summary>
-	/// Specifies the behavior to occur when a long-click occurs on a <see cref="CategoryXAxis"/>
-	/// </summary>
-	public enum CancelBehavior
-	{
-		/// <summary>
-		/// No change in the current time.
-		/// </summary>
-		KeepCurrent,
-		/// <summary>
-		/// Change the time to the end of the overall range.
-		/// </summary>
-		ToEnd,
-		/// <summary>
-		/// Change the time to the beginning of the overall range.
-		/// </summary>
-		ToBeginning
 	}
 
     internal enum DataSplitMode

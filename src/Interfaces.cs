@@ -10,7 +10,6 @@
  */
 using Infragistics.Controls;
 using Infragistics.Controls.Charts;
-using Infragistics.Shared;
 using System.Collections.Generic;
 using System.Linq;
 using System.Runtime.CompilerServices;

@@ -7,14 +7,11 @@ using System.Linq;
 using System.Linq.Expressions;
 using System.Windows;
 using System.Windows.Controls;
-using Infragistics.Controls.Primitives;
 using System.Text;
 using System.Runtime.CompilerServices;
 using System.Windows.Automation.Peers;
 using Infragistics.Controls.Charts;
-using Infragistics.Controls.Charts.Util;
 using System.Windows.Media.Effects;
-using Infragistics.Shared;
 
 
 namespace Infragistics

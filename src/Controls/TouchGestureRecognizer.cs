@@ -1,4 +1,3 @@
-using Infragistics.Controls.Menus;
 
 using System;
 using System.Windows;

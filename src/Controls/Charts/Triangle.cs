@@ -3,8 +3,6 @@ using System.Windows.Automation;
 using System.Windows.Automation.Peers;
 using System.Windows.Controls;
 
-using Infragistics.Shared;
-using Infragistics.Controls.Charts.Util;
 using System.Runtime.CompilerServices;
 namespace Infragistics.Controls.Charts
 {

@@ -1838,7 +1838,7 @@ namespace Infragistics.Controls.DataSource
 	[DontHide()]
 	[XamWidgetAttribute()]
 	[TSIgnoreAttribute()]
-	public class FilterExpressionCollection : Infragistics.Controls.DataSource.SyncableObservableCollection<Infragistics.Controls.DataSource.FilterExpression>
+	public class FilterExpressionCollection : Infragistics.Controls.SyncableObservableCollection<Infragistics.Controls.DataSource.FilterExpression>
 	{
 		/// <summary>
 		/// Creates a new <see cref="Infragistics.Controls.DataSource.FilterExpressionCollection"/> instance.

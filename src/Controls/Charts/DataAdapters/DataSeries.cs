@@ -6,7 +6,6 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Xml.Linq;
 using Infragistics.Controls.DataSource;
-using Infragistics.Shared;
 using System.Windows.Media.Animation;
 
 namespace Infragistics.Controls.Charts.DataAdapters

@@ -16,9 +16,7 @@ using System.Windows.Controls;
 using Infragistics.Controls.Charts.DataAdapters.Implementation;
 using System.Collections.Specialized;
 using Infragistics.Controls.DataSource;
-using Infragistics.Controls.Charts.DataAdapters.Inspectors;
 using System.Runtime.CompilerServices;
-using Infragistics.Compatibility.Reflection;
 
 namespace Infragistics.Controls.Charts.DataAdapters
 {

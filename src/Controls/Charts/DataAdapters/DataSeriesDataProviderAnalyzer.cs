@@ -7,7 +7,6 @@ using System.Text;
 using System.Windows;
 using System.Windows.Controls;
 using Infragistics.Controls.DataSource;
-using Infragistics.Shared;
 using System.Windows.Media.Animation;
 
 namespace Infragistics.Controls.Charts.DataAdapters

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Runtime.CompilerServices;
-using Infragistics.Shared;
 
 namespace Infragistics.Controls.Charts.DataAdapters
 {

@@ -955,7 +955,7 @@ namespace Infragistics.Controls.DataSource.Implementation
             for (int i = section.SectionStartIndex; i <= section.SectionEndIndex;i++ )
             {
                 //we need to trim off the special rows
-                if(DataSource.GetRowType(i) == DataSourceRowType.Data){
+                if(DataSource.GetRowType(i) == DataSourceRowType.Normal){
                     return false;
                 }
             }
