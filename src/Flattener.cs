@@ -167,6 +167,13 @@ namespace Infragistics
         {
             PathFigure f = new PathFigure();
             f.StartPoint = new System.Windows.Point(X(0), Y(0));
+            if (count < 3)
+            {
+                // too few points to curve: a run that flattens to two points stays a line
+                if (count == 2)
+                    f.Segments.Add(new LineSegment(new System.Windows.Point(X(1), Y(1)), true));
+                return f;
+            }
 
             int last = count - 1;
             System.Windows.Point p0 = new System.Windows.Point(X(0), Y(0));

@@ -161,6 +161,9 @@ namespace Infragistics
             if (rect.IsEmpty)
                 return double.PositiveInfinity;
 
+            if (rect.IntersectsWith(rc))
+                return 0;
+
             double dd2 = GetDistanceSquared(rect, rc.Left, rc.Top);
             if (dd2 == 0)
                 return dd2;

@@ -176,6 +176,7 @@ namespace Infragistics.Controls.Maps
 
         private void ParseShapes(BinaryReader shpReader, BinaryReader dbfReader)
         {
+            Records.Clear();
             ShapeHeader = ShapeFileUtil.ReadHeader(shpReader, dbfReader);
             WorldRect = ShapeHeader.Bounds;
             var curPos = shpReader.BaseStream.Position;

@@ -190,19 +190,13 @@ namespace Infragistics.Controls.Maps
                         case XBaseDataType.Number:
                             row.FieldsTypes.Add("double");
                             double val;
-                            if (double.TryParse(strVal, NumberStyles.Number, CultureInfo.InvariantCulture, out val))
-                            {
-                                row.Fields.Add(field.Name, val);
-                            }
+                            row.Fields.Add(field.Name, double.TryParse(strVal, NumberStyles.Number, CultureInfo.InvariantCulture, out val) ? (object)val : null);
                             break;
 
                         case XBaseDataType.FloatingPoint:
                             row.FieldsTypes.Add("float");
                             float fval;
-                            if (float.TryParse(strVal, NumberStyles.Float, CultureInfo.InvariantCulture, out fval))
-                            {
-                                row.Fields.Add(field.Name, fval);
-                            }
+                            row.Fields.Add(field.Name, float.TryParse(strVal, NumberStyles.Float, CultureInfo.InvariantCulture, out fval) ? (object)fval : null);
                             break;
 
                         case XBaseDataType.Character:
@@ -214,10 +208,7 @@ namespace Infragistics.Controls.Maps
                         case XBaseDataType.Date:
                             row.FieldsTypes.Add("date");
                             DateTime dt;
-                            if (DateTime.TryParse(strVal, CultureInfo.InvariantCulture, DateTimeStyles.None, out dt))
-                            {
-                                row.Fields.Add(field.Name, dt);
-                            }
+                            row.Fields.Add(field.Name, DateTime.TryParseExact(strVal.Trim(), "yyyyMMdd", CultureInfo.InvariantCulture, DateTimeStyles.None, out dt) ? (object)dt : null);
                             break;
 
                         default:
