@@ -45,13 +45,13 @@ namespace Infragistics
             // first.
             double angleInRadians = MathUtil.Radians(angle);
 
-            // Each axis extent sums the width and height vectors projected onto that axis, then
-            // takes the absolute value. For a 100 by 20 block turned a quarter turn (cos 0, sin
-            // 1), w = 20 and h = 100, so width and height swap.
-            double w = Math.Abs(s.Width * Math.Cos(angleInRadians)
-                + s.Height * Math.Sin(angleInRadians));
-            double h = Math.Abs(s.Width * Math.Sin(angleInRadians)
-                + s.Height * Math.Cos(angleInRadians));
+            // Each axis extent sums the absolute lengths of the width and height vectors
+            // projected onto that axis. For a 100 by 20 block turned a quarter turn (cos 0, sin
+            // 1), w = 20 and h = 100, so width and height swap; at 135 degrees w = 84.9.
+            double w = Math.Abs(s.Width * Math.Cos(angleInRadians))
+                + Math.Abs(s.Height * Math.Sin(angleInRadians));
+            double h = Math.Abs(s.Width * Math.Sin(angleInRadians))
+                + Math.Abs(s.Height * Math.Cos(angleInRadians));
 
             return new Size(w, h);
         }

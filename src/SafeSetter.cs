@@ -139,4 +139,58 @@ namespace Infragistics
             }
         }
     }
+
+    /// ************************************************************************
+    /// <summary>
+    ///     Sets one dependency property of a target element to a value.
+    /// </summary>
+    /// ************************************************************************
+    public class SafeSetter : Freezable
+    {
+        /// <summary>
+        /// Identifies the Property dependency property.
+        /// </summary>
+        public static readonly DependencyProperty PropertyProperty =
+            DependencyProperty.Register("Property", typeof(DependencyProperty), typeof(SafeSetter), new PropertyMetadata(null));
+
+        /// <summary>
+        /// Identifies the Value dependency property.
+        /// </summary>
+        public static readonly DependencyProperty ValueProperty =
+            DependencyProperty.Register("Value", typeof(object), typeof(SafeSetter), new PropertyMetadata(null));
+
+        /// <summary>
+        /// Gets or sets the dependency property that this setter sets.
+        /// </summary>
+        public DependencyProperty Property
+        {
+            get { return (DependencyProperty)GetValue(PropertyProperty); }
+            set { SetValue(PropertyProperty, value); }
+        }
+
+        /// <summary>
+        /// Gets or sets the value that this setter gives the property.
+        /// </summary>
+        public object Value
+        {
+            get { return GetValue(ValueProperty); }
+            set { SetValue(ValueProperty, value); }
+        }
+
+        /// <summary>
+        /// Sets the value on the target element.
+        /// </summary>
+        public void Apply(DependencyObject target)
+        {
+            target.SetValue(this.Property, this.Value);
+        }
+
+        /// <summary>
+        /// Creates a new, empty setter.
+        /// </summary>
+        protected override Freezable CreateInstanceCore()
+        {
+            return new SafeSetter();
+        }
+    }
 }

@@ -477,6 +477,7 @@ namespace Infragistics.Controls
 
 		private void StartHold()
 		{
+			CurrentState = TouchGestureState.Hold;
 			if (HoldStarting != null)
 				HoldStarting(this, GetGestureArgs());
 		}
@@ -512,6 +513,7 @@ namespace Infragistics.Controls
 
 		private void CancelFling()
 		{
+			_flingVel = null;
 			if (CurrentState == TouchGestureState.Flinging)
 				CurrentState = TouchGestureState.None;
 		}
@@ -791,7 +793,7 @@ namespace Infragistics.Controls
 				if (_history[i] == null)
 					continue;
 
-				if (_history[i].Time - cutoffTime > 300)
+				if (cutoffTime - _history[i].Time > 300)
 					continue;
 
 				if (firstValid)

@@ -1,0 +1,134 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Threading;
+using System.Windows;
+using Infragistics;
+using Infragistics.Controls.Maps;
+using Xunit;
+
+namespace DataVisualization.Tests
+{
+	public class VisualDataTests
+	{
+		private static PathVisualData Path()
+		{
+			var figure = new PathFigureData { StartPoint = new PointData(10, 20) };
+			figure.Segments.Add(new LineSegmentData { Point = new PointData(30, 60) });
+			var geometry = new PathGeometryData();
+			geometry.Figures.Add(figure);
+			var path = new PathVisualData();
+			path.Data.Add(geometry);
+			path.Tags.Add("series");
+			path.Appearance.Stroke = new ColorData { A = 255, R = 1, G = 2, B = 3 };
+			path.Appearance.FillExtended = new SolidBrushAppearanceData { ColorValue = new ColorData { A = 255 } };
+			return path;
+		}
+
+		[Fact]
+		public void ShapesSerializeWithAppearanceTagsAndGeometry()
+		{
+			var list = new PrimitiveVisualDataList { Path(), new RectangleVisualData { Width = 5, Height = 6 } };
+			string text = list.Serialize();
+
+			Assert.StartsWith("{ items: [", text);
+			Assert.Contains("tags: [\n\"series\"],", text.Replace("\r", ""));
+			Assert.Contains("{ a: 255, r: 1, g: 2, b: 3}", text);
+			Assert.Contains("type: \"Path\"", text);
+			Assert.Contains("width: 5, height: 6", text);
+			Assert.Single(list.ContainingTag("series"));
+		}
+
+		[Fact]
+		public void ScalingByViewportTurnsPointsIntoFractions()
+		{
+			var path = Path();
+			path.ScaleByViewport(new RectData(10, 20, 40, 80));
+			var points = path.GetPoints(new GetPointsSettings()).Single();
+
+			Assert.Equal(new[] { 0.0, 0.5 }, points.Select(p => p.X));
+			Assert.Equal(new[] { 0.0, 0.5 }, points.Select(p => p.Y));
+		}
+
+		[Fact]
+		public void LabelsSerializeAsAList()
+		{
+			var labels = new LabelAppearanceDataList { new LabelAppearanceData { Text = "North", FontSize = 12 } };
+			string text = labels.Serialize();
+
+			Assert.Contains("North", text);
+			Assert.Contains("12", text);
+		}
+
+		private class Ticks : ITickProvider
+		{
+			public Action Callback;
+			public int Frames;
+			public bool TornDown;
+			public int SetupTicking(Action callback) { Callback = callback; TornDown = false; return 7; }
+			public void RequestFrame(int id) { Assert.Equal(7, id); Frames++; }
+			public void TeardownTicking(int id) { TornDown = true; }
+		}
+
+		[Fact]
+		public void AnimationsTickToTheEndAndCancelByBehaviour()
+		{
+			var ticks = new Ticks();
+			var manager = new AnimationManager(ticks);
+			var seen = new List<double>();
+			manager.AddAnimation("a", null, 1, (f, s) => seen.Add(f), f => f * 2);
+			Thread.Sleep(20);
+			ticks.Callback();
+			Assert.Equal(new[] { 2.0 }, seen);
+			Assert.True(ticks.TornDown);
+
+			manager.AddAnimation("b", null, 100000, (f, s) => seen.Add(f), f => f + 10);
+			manager.CancelAnimation("b", CancelBehavior.ToBeginning);
+			manager.AddAnimation("b", null, 100000, (f, s) => seen.Add(f), f => f + 10);
+			manager.CancelAnimation("b", CancelBehavior.KeepCurrent);
+			manager.AddAnimation("b", null, 100000, (f, s) => seen.Add(f), f => f + 10);
+			manager.CancelAnimation("b", CancelBehavior.ToEnd);
+			Assert.Equal(new[] { 2.0, 10, 11 }, seen);
+
+			manager.AddAnimation("c", null, 100000, (f, s) => seen.Add(f), f => f);
+			manager.Clear();
+			Assert.True(ticks.TornDown);
+			Assert.Equal(3, seen.Count);
+		}
+
+		[Fact]
+		public void SRProviderReadsTextsFromTheResources()
+		{
+			var sr = new SRProvider();
+			Assert.Equal("Open", sr.FinancialSeries_Open);
+			Assert.False(string.IsNullOrEmpty(sr.RangeModificationsNotSupported));
+		}
+
+		private class Item
+		{
+			public string Name { get; set; }
+			public double Price { get; set; }
+		}
+
+		[Fact]
+		public void FormatFillsPlaceholdersThatNamePropertiesThroughTheCallback()
+		{
+			var item = new Item { Name = "Tea", Price = 2.5 };
+			string text = "{Name} costs {Price:0.00} {Other}".Format(item, (o, name) => o.GetType().GetProperty(name).GetValue(o, null));
+
+			Assert.Equal("Tea costs 2" + Thread.CurrentThread.CurrentCulture.NumberFormat.NumberDecimalSeparator + "50 {Other}", text);
+			Assert.Null(((string)null).Format(item, (o, name) => throw new InvalidOperationException()));
+		}
+
+		[Fact]
+		public void SetterSetsItsValueOnTheTarget()
+		{
+			// Mono's Freezable cannot freeze, so the setter is applied outside a SafeSetterCollection.
+			var setter = new SafeSetter { Property = ArcGISOnlineTileSource.LevelOfDetailProperty, Value = 4 };
+			var target = new ArcGISOnlineTileSource();
+			setter.Apply(target);
+
+			Assert.Equal(4, target.LevelOfDetail);
+		}
+	}
+}
