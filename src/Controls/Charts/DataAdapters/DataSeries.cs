@@ -186,7 +186,7 @@ namespace Infragistics.Controls.Charts.DataAdapters
             return true;
         }
 
-        public string ToString()
+        public override string ToString()
         {
             string result = this.SuggestedSeries + " hints: ";
             foreach (DataSeriesMemberPathHint hint in this._memberPathHints)

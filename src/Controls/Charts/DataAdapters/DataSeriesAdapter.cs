@@ -618,6 +618,13 @@ namespace Infragistics.Controls.Charts.DataAdapters
 		internal DataSeriesAdapterRuleCollection(Infragistics.Controls.Charts.DataAdapters.Implementation.DataSeriesAdapterRuleCollection inner)
 		{
 			Inner = inner;
+			// Starts with the rules the engine already holds, such as the defaults.
+			_ignoreExternalChanges = true;
+			foreach (IDataSeriesAdapterRule rule in inner)
+			{
+				this.Add(rule);
+			}
+			_ignoreExternalChanges = false;
 			Inner.CollectionChanged += new NotifyCollectionChangedEventHandler(Inner_CollectionChanged);
 		}
 
@@ -1027,12 +1034,12 @@ namespace Infragistics.Controls.Charts.DataAdapters
 		/// <returns></returns>
 		public string GetCurrentPath()
 		{
-			// A stack enumerates from the most recently pushed item to the oldest, so segments are
-			// joined innermost first. Pushing "Orders" and then "Lines" gives "Lines.Orders". The
-			// first flag avoids a leading dot, and an empty stack gives "".
+			// A stack enumerates from the most recently pushed item to the oldest, so it is walked
+			// in reverse to join the segments outermost first. Pushing "Orders" and then "Lines"
+			// gives "Orders.Lines". The first flag avoids a leading dot, and an empty stack gives "".
 			string retValue = "";
 			bool first = true;
-			foreach (string path in _paths)
+			foreach (string path in _paths.Reverse())
 			{
 				if (first) first = false;
 				else retValue += ".";

@@ -166,7 +166,7 @@ namespace Infragistics.Controls.Charts.DataAdapters
                 }
                 bool lastRun = longestUpperRun == 0 && chars.Count > 0;
                 bool lastWasUpperRun = longestUpperRun > 1;
-                if (upper == c)
+                if (char.IsUpper(c))
                 {
                     if (lastRun)
                     {
@@ -174,7 +174,7 @@ namespace Infragistics.Controls.Charts.DataAdapters
                     }
                     longestUpperRun += 1;
                 }
-                else if (lower == c)
+                else if (char.IsLower(c))
                 {
                     if (lastWasUpperRun)
                     {
@@ -211,7 +211,7 @@ namespace Infragistics.Controls.Charts.DataAdapters
 
         public bool IsCollection(object item)
         {
-            if (item is IEnumerable || item is Array)
+            if ((item is IEnumerable || item is Array) && !(item is string))
             {
                 return true;
             }
@@ -241,11 +241,16 @@ namespace Infragistics.Controls.Charts.DataAdapters
             }
             IDataSourceLocalDataProvider provider = this.Owner.GetCurrentDataSource();
             List<string> list = new List<string>();
-            for (int i = 0; i < provider.ActualCount; ++i)
+            string[] names = provider.ActualSchema.PropertyNames;
+            for (int i = 0; i < names.Length; ++i)
             {
-                if (this.IsCollection(provider.GetItemAtIndex(i)))
+                for (int row = 0; row < provider.ActualCount; ++row)
                 {
-                    list.Add(provider.ActualSchema.PropertyNames[i]);
+                    if (this.IsCollection(provider.GetItemValue(provider.GetItemAtIndex(row), names[i])))
+                    {
+                        list.Add(names[i]);
+                        break;
+                    }
                 }
             }
             return list.ToArray();
@@ -644,13 +649,14 @@ namespace Infragistics.Controls.Charts.DataAdapters
             {
                 for (int i = 0; i < specificProperties.Length; ++i)
                 {
+                    string title = this.GetPropertyIntentValue(DataSeriesIntent.SeriesTitle.ToString(), specificProperties[i]);
                     if (titleString == null)
                     {
-                        titleString = this.GetPropertyIntentValue(DataSeriesIntent.SeriesTitle.ToString(), specificProperties[i]);
+                        titleString = title;
                     }
-                    else
+                    else if (title != null)
                     {
-                        titleString = titleString + " - " + this.GetPropertyIntentValue(DataSeriesIntent.SeriesTitle.ToString(), specificProperties[i]);
+                        titleString = titleString + " - " + title;
                     }
                 }
             }
@@ -702,7 +708,8 @@ namespace Infragistics.Controls.Charts.DataAdapters
             }
             else
             {
-                titleString = this.GetNonNullPropertyValue(titleString).ToString();
+                object value = this.GetNonNullPropertyValue(titleString);
+                titleString = value != null ? value.ToString() : null;
             }
             return titleString;
         }
@@ -748,6 +755,10 @@ namespace Infragistics.Controls.Charts.DataAdapters
                 if (np == null)
                 {
                     value = DateTime.MinValue;
+                }
+                else if (np is DateTimeOffset)
+                {
+                    value = ((DateTimeOffset)np).UtcDateTime;
                 }
                 else
                 {

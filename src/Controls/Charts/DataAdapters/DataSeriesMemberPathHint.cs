@@ -31,7 +31,7 @@ namespace Infragistics.Controls.Charts.DataAdapters
             return true;
         }
 
-        public string ToString()
+        public override string ToString()
         {
             return this.Intent + " Path = '" + this.Path + "'";
         }

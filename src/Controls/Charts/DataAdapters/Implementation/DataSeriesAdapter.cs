@@ -319,9 +319,10 @@ namespace Infragistics.Controls.Charts.DataAdapters.Implementation
             // SyncDataSeries compares old and new.
             DataSeriesAdapterRunContext context = new DataSeriesAdapterRunContext(this);
             var provider = this.GetProvider(this.ItemsSource);
-            // The root provider is cached with no parent and no listener of its own. It gains a
-            // notifier only if a rule recurses from it.
+            // The root provider is cached with no parent, and gets a notifier of its own so that a
+            // change in the ItemsSource runs the suggestion again.
             this.CacheProvider(provider, null, false);
+            provider.UpdateNotifier = new DataSeriesAdapterUpdateNotifier(this, provider);
             context.PushDataSource(provider); //initial data source that users set.
 
 
@@ -654,7 +655,7 @@ namespace Infragistics.Controls.Charts.DataAdapters.Implementation
             {
                 // A provider with no ItemsSource is not cached, so GetProvider cannot find it
                 // again.
-                this._cachedProviders.Add(provider.ItemsSource, provider);
+                this._cachedProviders[provider.ItemsSource] = provider;
             }
             if (parentProvider != null)
             {

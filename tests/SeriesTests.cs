@@ -1,0 +1,171 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Collections.ObjectModel;
+using System.Linq;
+using System.Windows;
+using Infragistics.Controls.Charts.DataAdapters;
+using Infragistics.Controls.DataSource;
+using Xunit;
+using Engine = Infragistics.Controls.Charts.DataAdapters.Implementation.DataSeriesAdapter;
+
+namespace DataVisualization.Tests
+{
+	public class SeriesTests
+	{
+		// Plays the wrapper's part: a provider whose ItemsSource callback runs, as WPF would run it.
+		internal class Providers : IExternalDataSeriesAdapter
+		{
+			public IDataSourceLocalDataProvider GetDataProvider(object itemsSource)
+			{
+				var provider = new DataSourceLocalDataProvider();
+				if (itemsSource != null)
+				{
+					provider.SetValue(DataSourceLocalDataProvider.ItemsSourceProperty, itemsSource);
+					DataSourceLocalDataProvider.ItemsSourceProperty.GetMetadata(typeof(DataSourceLocalDataProvider)).PropertyChangedCallback(
+						provider, new DependencyPropertyChangedEventArgs(DataSourceLocalDataProvider.ItemsSourceProperty, null, itemsSource));
+				}
+				return provider;
+			}
+		}
+
+		internal static Engine Adapter(IEnumerable items)
+		{
+			var adapter = new Engine { ExternalObject = new Providers() };
+			adapter.ItemsSource = items;
+			return adapter;
+		}
+
+		public class Sale
+		{
+			public string Country { get; set; }
+			public double Sales { get; set; }
+			public double Cost { get; set; }
+		}
+
+		private static Sale[] Sales()
+		{
+			return new[] { new Sale { Country = "A", Sales = 1, Cost = 3 }, new Sale { Country = "B", Sales = 2, Cost = 1 } };
+		}
+
+		[Fact]
+		public void SuggestsColumnsAndFollowsAnObservableSource()
+		{
+			var items = new ObservableCollection<Sale>();
+			var adapter = Adapter(items);
+			adapter.Refresh();
+			Assert.Empty(adapter.DataSeries);
+
+			foreach (var sale in Sales())
+				items.Add(sale);
+
+			var series = adapter.DataSeries.Single(d => d.Title == "Sales");
+			Assert.Equal(DataSeriesType.Column, series.SuggestedSeries);
+			Assert.Equal(DataSeriesAxisType.Category, series.SuggestedPrimaryAxis);
+			Assert.Equal("Country", series.GetMemberPathFor(DataSeriesIntent.AxisLabelValue));
+			Assert.Equal("Column hints:  {PrimarySeriesValue Path = 'Sales'},  {AxisLabelValue Path = 'Country'}, ", string.Format("{0}", series));
+			Assert.Equal(2, adapter.DataSeries.Count);
+		}
+
+		[Fact]
+		public void NestedCollectionsGetOuterFirstDataPaths()
+		{
+			var nested = new List<List<List<Sale>>> { new List<List<Sale>> { Sales().ToList(), Sales().Take(1).ToList() } };
+			var adapter = Adapter(nested);
+			adapter.Refresh();
+
+			Assert.Contains(adapter.DataSeries, d => d.DataPath == "[0].[1]");
+			Assert.DoesNotContain(adapter.DataSeries, d => d.DataPath == "[1].[0]");
+		}
+
+		[Fact]
+		public void StringsAndRepeatedSourcesAreNotCollections()
+		{
+			var adapter = Adapter(new[] { "USA", "USA" });
+			adapter.Refresh();
+			Assert.Empty(adapter.DataSeries);
+
+			var same = Sales().ToList();
+			adapter.ItemsSource = new[] { same, same };
+			adapter.Refresh();
+			Assert.Equal(4, adapter.DataSeries.Count);
+		}
+
+		[Fact]
+		public void RulesStartWithTheDefaultsAndUnsupportedTypesAreDropped()
+		{
+			var engine = new Engine { ExternalObject = new Providers() };
+			var rules = new DataSeriesAdapterRuleCollection(engine.Rules);
+			Assert.Equal(engine.Rules, rules);
+			Assert.Equal(3, rules.Count);
+
+			rules.RemoveAt(0);
+			Assert.Equal(engine.Rules, rules);
+
+			var adapter = Adapter(Sales());
+			adapter.SupportedSeriesTypes = new[] { DataSeriesType.Line };
+			adapter.Refresh();
+			Assert.Empty(adapter.DataSeries);
+		}
+
+		public class Titled
+		{
+			public List<double> Values { get; set; }
+			[DataSeriesTitle("Money")]
+			public double Price { get; set; }
+			public string Name { get; set; }
+			public DateTimeOffset When { get; set; }
+		}
+
+		private static DataSeriesDataProviderAnalyzer Analyzer(IEnumerable items)
+		{
+			var adapter = Adapter(items);
+			var context = new DataSeriesAdapterRunContext(adapter);
+			context.PushDataSource(new Providers().GetDataProvider(items));
+			return context.Analyzer;
+		}
+
+		[Fact]
+		public void AnalyzerFindsCollectionsDatesAndTitles()
+		{
+			var items = new[]
+			{
+				new Titled { Values = new List<double> { 1 }, Price = 1, When = new DateTimeOffset(2020, 1, 1, 0, 0, 0, TimeSpan.Zero) },
+				new Titled { Values = new List<double> { 2 }, Price = 2, When = new DateTimeOffset(2020, 1, 2, 0, 0, 0, TimeSpan.Zero) },
+			};
+			var analyzer = Analyzer(items);
+
+			Assert.Equal(new[] { "Values" }, analyzer.GetAllCollectionProperties());
+			Assert.Equal(new[] { "Price" }, analyzer.GetAllNumericProperties());
+			Assert.Equal("When", analyzer.GetFirstDistinctDateTimeProperty(10));
+			Assert.Equal("Money", analyzer.GetTitleString(null, new[] { "Price" }));
+			Assert.Equal("Money", analyzer.GetTitleString(null, new[] { "Price", "Name" }));
+			Assert.Equal("Price2 Qty", analyzer.ExpandCamelCasedWords("price2Qty"));
+			Assert.Equal("Unit Price - qty", analyzer.ExpandCamelCasedWords("unitPrice - qty"));
+		}
+
+		[Fact]
+		public void MatcherTakesRegexesAndGlobs()
+		{
+			Assert.True(new Matcher("/^Sal/").Match("Sales"));
+			Assert.True(new Matcher("Regex(es$)").Match("Sales"));
+			Assert.True(new Matcher("RegExp(^C)").Match("Cost"));
+			Assert.True(new Matcher("S*s").Match("Sales"));
+			Assert.False(new Matcher("S*s").Match("Cost"));
+		}
+
+		[Fact]
+		public void HintsCompareByIntentAndPath()
+		{
+			var series = new DataSeries();
+			series.AddMemberPathHint("Sales", DataSeriesIntent.PrimarySeriesValue);
+			var other = new DataSeries();
+			other.AddMemberPathHint("Sales", DataSeriesIntent.PrimarySeriesValue);
+
+			Assert.Equal(new DataSeriesMemberPathHint { Path = "Sales", Intent = DataSeriesIntent.PrimarySeriesValue }, series.GetMemberPathHintAt(0));
+			Assert.True(series.HasMatchingHint(DataSeriesIntent.PrimarySeriesValue));
+			Assert.False(series.HasMatchingHint(DataSeriesIntent.AxisLabelValue));
+			Assert.Equal("PrimarySeriesValue Path = 'Sales'", string.Format("{0}", series.GetMemberPathHintAt(0)));
+		}
+	}
+}
