@@ -457,7 +457,10 @@ namespace GridODataTest
         {
             int nextDelay = currentDelay * 2;
             if (currentDelay > MaxRetryDelay)
+            {
                 RemovePageRequest(pageIndex);
+                return;
+            }
             if (_executionContext == null)
             {
                 this.Shutdown();
@@ -485,7 +488,7 @@ namespace GridODataTest
                 // Actual count is unknown - so we don't know.
                 return false;
             }
-            if (this._actualCount - pageIndex * this._actualPageSize < this._actualPageSize)
+            if (this._actualCount - pageIndex * this._actualPageSize <= this._actualPageSize)
                 return true;
             return false;
         }

@@ -682,7 +682,7 @@ namespace Infragistics.Controls.DataSource
 		{
 			get
 			{
-				return Implementation.IsGroupingSupported;
+				return Implementation.IsFilteringSupported;
 			}
 		}
 

@@ -625,7 +625,7 @@ namespace Infragistics.Controls.DataSource
         /// <returns>A FilterExpression representing an invocation of the isof function</returns>
         public FilterExpression IsOf(FilterExpression expression, DataSourceSchemaPropertyType type)
         {
-            return FilterExpression.Function(FilterExpressionFunctionType.IsOf, expression);
+            return FilterExpression.Function(FilterExpressionFunctionType.IsOf, expression, FilterExpression.Literal(type));
         }
 
         /// <summary>
@@ -636,7 +636,7 @@ namespace Infragistics.Controls.DataSource
         /// <returns>A FilterExpression representing an invocation of the cast function</returns>
         public FilterExpression Cast(FilterExpression expression, DataSourceSchemaPropertyType type)
         {
-            return FilterExpression.Function(FilterExpressionFunctionType.Cast, expression);
+            return FilterExpression.Function(FilterExpressionFunctionType.Cast, expression, FilterExpression.Literal(type));
         }
 
         #endregion Methods
@@ -1555,7 +1555,7 @@ namespace Infragistics.Controls.DataSource
         /// <returns>A FilterExpression representing an invocation of the isof function</returns>
         public FilterExpression IsOf(DataSourceSchemaPropertyType propertyType)
         {
-            return Function(FilterExpressionFunctionType.IsOf, Literal(propertyType));
+            return Function(FilterExpressionFunctionType.IsOf, this, Literal(propertyType));
         }
 
         /// <summary>
@@ -1565,7 +1565,7 @@ namespace Infragistics.Controls.DataSource
         /// <returns>A FilterExpression representing an invocation of the cast function</returns>
         public FilterExpression Cast(DataSourceSchemaPropertyType propertyType)
         {
-            return Function(FilterExpressionFunctionType.Cast, Literal(propertyType));
+            return Function(FilterExpressionFunctionType.Cast, this, Literal(propertyType));
         }
 
         /// <summary>
@@ -1575,7 +1575,7 @@ namespace Infragistics.Controls.DataSource
         /// <returns>A FilterExpression representing an invocation of the isof function</returns>
         public FilterExpression IsOf(string objectType)
         {
-            return Function(FilterExpressionFunctionType.IsOf, Literal(objectType));
+            return Function(FilterExpressionFunctionType.IsOf, this, Literal(objectType));
         }
 
         /// <summary>
@@ -1585,7 +1585,7 @@ namespace Infragistics.Controls.DataSource
         /// <returns>A FilterExpression representing an invocation of the cast function</returns>
         public FilterExpression Cast(string objectType)
         {
-            return Function(FilterExpressionFunctionType.Cast, Literal(objectType));
+            return Function(FilterExpressionFunctionType.Cast, this, Literal(objectType));
         }
         #endregion Operation Shortcut Methods
     }

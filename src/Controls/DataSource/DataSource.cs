@@ -1532,7 +1532,7 @@ namespace Infragistics.Controls.DataSource
 			}
 			if (propertyType is string)
 			{
-				return this.GetLiteralTargetType((string)literalValue);
+				return this.GetLiteralTargetType((string)propertyType);
 			}
 			// Any other first argument, null included, resolves to object, which IsOf and Cast
 			// then accept for every value type.

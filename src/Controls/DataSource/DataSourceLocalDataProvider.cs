@@ -33,6 +33,7 @@ namespace Infragistics.Controls.DataSource
         {
             _sortDescriptions = new SortDescriptionCollection();
             _groupDescriptions = new SortDescriptionCollection();
+            _filterExpressions = new FilterExpressionCollection();
 
             _sortDescriptions.CollectionChanged += new NotifyCollectionChangedEventHandler(SortDescriptions_CollectionChanged);
             _groupDescriptions.CollectionChanged += new NotifyCollectionChangedEventHandler(GroupDescriptions_CollectionChanged);

@@ -279,6 +279,21 @@ namespace Infragistics.Controls.DataSource
 				case FilterExpressionFunctionType.Year:
 					functionString = "year";
 					break;
+				case FilterExpressionFunctionType.Date:
+					functionString = "date";
+					break;
+				case FilterExpressionFunctionType.Time:
+					functionString = "time";
+					break;
+				case FilterExpressionFunctionType.Now:
+					functionString = "now";
+					break;
+				case FilterExpressionFunctionType.IsOf:
+					functionString = "isof";
+					break;
+				case FilterExpressionFunctionType.Cast:
+					functionString = "cast";
+					break;
 			}
 			#endregion // Determine which function the expression needs
 

@@ -40,7 +40,7 @@ namespace Infragistics.Controls.DataSource
 
                 if (toUse == null)
                 {
-                    toUse = new DispatcherTimer();
+                    toUse = new DispatcherTimer(DispatcherPriority.Normal, _dispatcher);
                     _inUse.Add(true);
                     _timers.Add(toUse);
                 }

@@ -932,7 +932,7 @@ namespace Infragistics.Controls.DataSource.Implementation
 
 		}
 
-		public void ClearPinnedRows()
+		public virtual void ClearPinnedRows()
 		{
 
 		}
@@ -1047,11 +1047,18 @@ namespace Infragistics.Controls.DataSource.Implementation
 				for (int i = 0; i < schema.PropertyNames.Length; i++)
 				{
 					PropertyInfo dpi = t.GetProperty(schema.PropertyNames[i]);
+					// "[key]" names and fields have no property: the value in the test row tells
+					Type propertyType = dpi != null ? dpi.PropertyType : null;
+					if (propertyType == null)
+					{
+						object value = this.GetItemProperty(testRow, schema.PropertyNames[i]);
+						propertyType = value != null ? value.GetType() : typeof(object);
+					}
 					Type iComparable = typeof(IComparable);
-					this.dp[i] = iComparable.IsAssignableFrom(dpi.PropertyType);
+					this.dp[i] = iComparable.IsAssignableFrom(propertyType);
 					if (!this.dp[i])
 					{
-						this.dp[i] = iComparable.IsAssignableFrom(Nullable.GetUnderlyingType(dpi.PropertyType));
+						this.dp[i] = iComparable.IsAssignableFrom(Nullable.GetUnderlyingType(propertyType));
 					}
 				}
 				this._comparablesDirty = false;

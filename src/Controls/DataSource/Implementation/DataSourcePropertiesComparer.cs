@@ -21,25 +21,24 @@ namespace Infragistics.Controls.DataSource.Implementation
 			{
 				_schemaTypes = new DataSourceSchemaPropertyType[_propertiesCount];
 			}
-			_schemaComparables = comparables;
-			if (_schemaComparables == null)
-			{
-				_schemaComparables = new bool[_propertiesCount];
-			}
+			// comparables is indexed by schema position; it is kept here by sort-property position
+			_schemaComparables = new bool[_propertiesCount];
 
-			Dictionary<string, DataSourceSchemaPropertyType> propertyTypeLookup = new Dictionary<string, DataSourceSchemaPropertyType>();
+			Dictionary<string, int> propertyIndexLookup = new Dictionary<string, int>();
 			for (int i = 0; i < _schema.PropertyNames.Length; i++)
 			{
-				propertyTypeLookup[_schema.PropertyNames[i]] = _schema.PropertyTypes[i];
+				propertyIndexLookup[_schema.PropertyNames[i]] = i;
 			}
 
 			if (_properties != null)
 			{
 				for (int i = 0; i < _properties.Length; i++)
 				{
-					if (propertyTypeLookup.ContainsKey(_properties[i]))
+					if (propertyIndexLookup.ContainsKey(_properties[i]))
 					{
-						_schemaTypes[i] = propertyTypeLookup[_properties[i]];
+						int schemaIndex = propertyIndexLookup[_properties[i]];
+						_schemaTypes[i] = _schema.PropertyTypes[schemaIndex];
+						_schemaComparables[i] = comparables != null && schemaIndex < comparables.Length && comparables[schemaIndex];
 					}
 					else
 					{

@@ -394,6 +394,8 @@ namespace Infragistics.Controls.DataSource.Implementation
 					}
 					
 				}
+				// the view holds every row that is shown, so a key it lacks is filtered out
+				return -1;
 			}
 			if(this.ActualDataProvider != null && this.ActualDataProvider.IsKeyIndexLookupSupported)
 			{
@@ -714,6 +716,15 @@ namespace Infragistics.Controls.DataSource.Implementation
 			_lastStartSection = -1;
 			_lastEndSection = -1;
 
+		}
+
+		public override void ClearPinnedRows()
+		{
+			base.ClearPinnedRows();
+			foreach (object[] key in _pinnedKeys.ToArray())
+			{
+				this.UnpinRow(key);
+			}
 		}
 
 		public override bool IsRowPinned(int row)

@@ -385,7 +385,7 @@ namespace Infragistics.Controls.DataSource.Implementation
 
         private bool EvaluatePage(int currentPage, DataSourcePageRequestPriority priority)
         {
-            if (currentPage < 0 || currentPage > this._maxPage)
+            if (currentPage < 0 || currentPage > Math.Max(this._maxPage - 1, 0))
             {
                 return false;
             }

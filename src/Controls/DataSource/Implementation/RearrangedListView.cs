@@ -402,9 +402,12 @@ namespace Infragistics.Controls.DataSource.Implementation
                         currRepresentative = ff;
 
                         StartSection(i, currRepresentative, sectionNames);
-                        InjectHeader(i, currRepresentative, groupNames, sectionNames);
-                        _sectionMap.IncrementFirstRowDisplacement();
-                        i += 1;
+                        if (ShouldEmitSectionHeaders)
+                        {
+                            InjectHeader(i, currRepresentative, groupNames, sectionNames);
+                            _sectionMap.IncrementFirstRowDisplacement();
+                            i += 1;
+                        }
                         insertHeader = false;
                     }
                     else
@@ -423,7 +426,7 @@ namespace Infragistics.Controls.DataSource.Implementation
 
                             EndSection(i - 1, currRepresentative, sectionNames);
                             currRepresentative = ff;
-                            StartSection(i, currRepresentative, groupNames);
+                            StartSection(i, currRepresentative, sectionNames);
 
                             if (ShouldEmitSectionFooters)
                             {
@@ -433,14 +436,18 @@ namespace Infragistics.Controls.DataSource.Implementation
                             {
                                 InjectHeader(i, currRepresentative, groupNames, sectionNames);
                                 _sectionMap.IncrementFirstRowDisplacement();
+                                i += 1;
                             }
-
-                            i += 1;
                         }
                         currRepresentative = ff;
                     }
                 }
 
+            }
+            if (ShouldEmitSectionFooters)
+            {
+                InjectFooter(i, currRepresentative, groupNames, sectionNames);
+                i += 1;
             }
             EndSection(i - 1, currRepresentative, sectionNames);
         }
@@ -985,12 +992,12 @@ namespace Infragistics.Controls.DataSource.Implementation
             _pinnedKeys.Add(key);
             int index = DataSource.IndexOfKey(key);
 
-            object targetRow = DataSource.GetItemAtIndex(index);
-
             if (index == -1)
             {
                 return;
             }
+
+            object targetRow = DataSource.GetItemAtIndex(index);
 
 
             if (ShouldEmitShiftedRows)
@@ -1014,12 +1021,12 @@ namespace Infragistics.Controls.DataSource.Implementation
             {
                 int index = DataSource.IndexOfKey(key);
 
-                object targetRow = DataSource.GetItemAtIndex(index);
-
                 if (index == -1)
                 {
                     return;
                 }
+
+                object targetRow = DataSource.GetItemAtIndex(index);
 
                 SectionData targetSection = _sectionMap.GetSection(index);
                 int offset = targetSection.SectionStartIndex;
@@ -1167,6 +1174,7 @@ namespace Infragistics.Controls.DataSource.Implementation
 
 		public void NotifyClearItems()
 		{
+			OnClearItems();
 		}
 
 		public void NotifyInsertItem(int index, object newItem)

@@ -37,7 +37,7 @@ namespace Infragistics.Controls.DataSource.Implementation
         {
             get
             {
-                return this._sectionInformation[this._sectionInformation.Count - 1].SectionEndIndex;
+                return this._sectionInformation[this._sectionInformation.Count - 1].SectionEndIndex + 1;
             }
         }
 
@@ -328,7 +328,27 @@ namespace Infragistics.Controls.DataSource.Implementation
         /// <returns>The section containing the given item or null if none is found.</returns>
         public SectionData GetSectionFromRealIndex(int index)
         {
-            return this.GetSection(index, this._sectionUndisplacedComparer, this._getSectionFromReadIndexSearchData);
+            // A section's undisplaced start, less that of the first section, is the real index of
+            // its first row, so the section of a real index is the last one starting at or before
+            // it.
+            if (this._sectionInformation.Count == 0)
+            {
+                return null;
+            }
+            SectionData first = this._sectionInformation[0];
+            this._searchTarget.FirstRowDisplacement = 0;
+            this._searchTarget.SectionStartIndex = index + first.SectionStartIndex - first.FirstRowDisplacement;
+            int searchIndex = this._sectionInformation.BinarySearch(this._searchTarget, this._sectionUndisplacedComparer);
+            if (searchIndex < 0)
+            {
+                searchIndex = ~searchIndex - 1;
+            }
+            while (searchIndex + 1 < this._sectionInformation.Count &&
+                this._sectionUndisplacedComparer.Compare(this._sectionInformation[searchIndex + 1], this._searchTarget) <= 0)
+            {
+                searchIndex++;
+            }
+            return searchIndex < 0 ? null : this._sectionInformation[searchIndex];
         }
 
     }

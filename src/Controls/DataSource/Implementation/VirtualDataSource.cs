@@ -36,8 +36,6 @@ namespace Infragistics.Controls.DataSource.Implementation
 
         #region DataProvider
 
-        bool[] _schemaComparables;
-
         /// <summary>
         /// The <see cref="IDataSourceVirtualDataProvider"/> that is to be used as the data provider.
         /// </summary>
@@ -493,8 +491,8 @@ namespace Infragistics.Controls.DataSource.Implementation
                 int startIndex = page.PageIndex() * ActualPageSize;
                 if (ActualDataProvider != null && startIndex > ActualDataProvider.ActualCount)
                     return;
-                startIndex = GetDisplacedIndex(startIndex);
                 int endIndex = startIndex + page.Count() - 1;
+                startIndex = GetDisplacedIndex(startIndex);
                 endIndex = GetDisplacedIndex(endIndex);
 
                 if (startIndex > 0 && GetRowType(startIndex - 1) == DataSourceRowType.SectionHeader)
@@ -606,9 +604,10 @@ namespace Infragistics.Controls.DataSource.Implementation
                 section = GetSection(index);
                 startIndex = section.SectionStartIndex;
                 isHeader = false;
-                if (index == startIndex && ShouldEmitSectionHeaders)
+                int headerCount = ShouldEmitSectionHeaders ? 1 : 0;
+                if ((index - startIndex) < headerCount + section.PinnedCount)
                     isHeader = true;
-                if ((index - startIndex) <= section.PinnedCount)
+                if (index == section.SectionEndIndex && ShouldEmitSectionFooters)
                     isHeader = true;
 
                 int displacedIndex = index - section.FirstRowDisplacement;
@@ -877,7 +876,7 @@ namespace Infragistics.Controls.DataSource.Implementation
                 directions[i] = ListSortDirection.Ascending;
             }
 
-            return new DataSourcePropertiesComparer(ActualPrimaryKey, directions, _schemaComparables, this);
+            return new DataSourcePropertiesComparer(ActualPrimaryKey, directions, dp, this);
         }
 
         #endregion //IndexOfKey
