@@ -1,3 +1,4 @@
+using System;
 using Infragistics.Controls.DataSource;
 using Xunit;
 
@@ -19,6 +20,53 @@ namespace DataVisualization.Tests
 			var filter = f.And(f.GreaterThan(f.Property("Price"), f.Literal(10)), f.StartsWith(f.Property("Name"), "A"));
 
 			Assert.Equal("Price gt 10 and startswith(Name, 'A')", ToOData(filter));
+		}
+
+		public class Item
+		{
+			public string Name { get; set; }
+			public object Value { get; set; }
+		}
+
+		private static bool Matches(FilterExpression filter, Item item)
+		{
+			return filter.Match(item, new DataSourceLocalDataProvider(), null);
+		}
+
+		[Fact]
+		public void FilterTreesEvaluateAgainstItems()
+		{
+			var f = FilterFactory.Instance;
+			var filter = FilterExpression.Property("Name").StartsWith("A").And(FilterExpression.Property("Name").Length().IsLessThan(4));
+			Assert.True(Matches(filter, new Item { Name = "Abe" }));
+			Assert.False(Matches(filter, new Item { Name = "Abel" }));
+			Assert.False(Matches(filter, new Item { Name = "Bo" }));
+			Assert.True(Matches(f.Or(f.Not(f.Contains(f.Property("Name"), "x")), f.Contains(f.Property("Name"), "y")), new Item { Name = "ab" }));
+		}
+
+		[Fact]
+		public void IsOfAndCastUseTheirValueAndType()
+		{
+			var f = FilterFactory.Instance;
+			Assert.True(Matches(FilterExpression.Property("Value").IsOf("Int32"), new Item { Value = 5 }));
+			Assert.False(Matches(FilterExpression.Property("Value").IsOf("Int32"), new Item { Value = "5" }));
+			Assert.True(Matches(f.IsOf(f.Property("Value"), DataSourceSchemaPropertyType.StringValue), new Item { Value = "5" }));
+			Assert.False(Matches(f.IsOf(f.Property("Value"), DataSourceSchemaPropertyType.StringValue), new Item { Value = 5 }));
+			Assert.Equal(7, f.Cast(f.Property("Value"), DataSourceSchemaPropertyType.IntValue).Evaluate(new Item { Value = 7 }, new DataSourceLocalDataProvider(), null));
+			Assert.Null(FilterExpression.Property("Value").Cast("String").Evaluate(new Item { Value = 7 }, new DataSourceLocalDataProvider(), null));
+		}
+
+		[Fact]
+		public void ODataNamesEveryFunction()
+		{
+			var value = FilterExpression.Property("When");
+			Assert.Equal("date(When)", ToOData(FilterExpression.Function(FilterExpressionFunctionType.Date, value)));
+			Assert.Equal("time(When)", ToOData(FilterExpression.Function(FilterExpressionFunctionType.Time, value)));
+			Assert.Equal("now()", ToOData(FilterExpression.Function(FilterExpressionFunctionType.Now)));
+			Assert.StartsWith("isof(When, ", ToOData(value.IsOf("Edm.Int32")));
+			Assert.StartsWith("cast(When, ", ToOData(value.Cast("Edm.Int32")));
+			Assert.Equal("Price add 1 le 2.5 or not endswith(Name, 'z')", ToOData(
+				FilterExpression.Property("Price").Add(1).IsLessThanOrEqualTo(2.5).Or(FilterExpression.Property("Name").EndsWith("z").Not())).Replace("\r", "").Replace("\n", ""));
 		}
 	}
 }

@@ -1,0 +1,47 @@
+using System.Linq;
+using Infragistics.Controls;
+using Xunit;
+
+namespace DataVisualization.Tests
+{
+	public class CollectionTests
+	{
+		[Fact]
+		public void SyncableCollectionsKeepInStep()
+		{
+			var a = new SyncableObservableCollection<string> { "x", "y" };
+			var b = new SyncableObservableCollection<string> { "z" };
+			a.SyncTarget = b;
+			Assert.Equal(a, b);
+			Assert.Equal(new[] { "x", "y", "z" }, a.OrderBy(s => s));
+
+			a.Add("w");
+			b.Remove("x");
+			Assert.Equal(a, b);
+			Assert.Contains("w", b);
+			Assert.DoesNotContain("x", a);
+
+			a.SyncTarget = null;
+			a.Add("v");
+			Assert.DoesNotContain("v", b);
+		}
+
+		[Fact]
+		public void LruCacheEvictsTheLeastRecentlyUsed()
+		{
+			var cache = new LRUCache<string, int>(2);
+			cache["a"] = 1;
+			cache["b"] = 2;
+			Assert.Equal(1, cache["a"]);
+			cache["c"] = 3;
+			Assert.False(cache.ContainsKey("b"));
+			Assert.True(cache.ContainsKey("a"));
+
+			cache.MaxItems = 1;
+			Assert.Equal(new[] { "c" }, cache.InnerCache.KeyList.Where((k, i) => !cache.InnerCache.RemovedList[i]));
+			cache.Clear();
+			Assert.Equal(0, cache.Count);
+			Assert.Equal(0, cache["c"]);
+		}
+	}
+}
