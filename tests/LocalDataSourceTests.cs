@@ -194,11 +194,11 @@ namespace DataVisualization.Tests
 		public void PassesSourceChangesToTheConsumer()
 		{
 			var items = new ObservableCollection<Row>(Rows());
-			var source = Local(items);
+			int schemaChanges = 0;
+			var source = Local(items, s => s.SchemaChanged += (o, e) => schemaChanges++);
+			Assert.True(schemaChanges > 0);
 			var recorder = new Recorder();
 			source.UpdateNotifier = recorder;
-			int schemaChanges = 0;
-			source.SchemaChanged += (s, e) => schemaChanges++;
 
 			items.Add(new Row { Id = 5 });
 			items.RemoveAt(0);
@@ -211,8 +211,6 @@ namespace DataVisualization.Tests
 			items.Clear();
 			Assert.Equal(new[] { "clear" }, recorder.Log);
 			Assert.Equal(0, sorted.ActualCount);
-
-			Local(new[] { new Row() }).SchemaChanged += (s, e) => schemaChanges++;
 		}
 
 		[Fact]

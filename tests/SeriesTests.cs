@@ -67,6 +67,25 @@ namespace DataVisualization.Tests
 			Assert.Equal(2, adapter.DataSeries.Count);
 		}
 
+		public class Steered
+		{
+			public string Country { get; set; }
+			[DataSeriesMemberIntent(DataSeriesIntent.PrimarySeriesValue), DataSeriesTitle("Revenue")]
+			public double Sales { get; set; }
+			public double Cost { get; set; }
+		}
+
+		[Fact]
+		public void AttributesSteerTheSuggestion()
+		{
+			var adapter = Adapter(new[] { new Steered { Country = "A", Sales = 1, Cost = 2 }, new Steered { Country = "B", Sales = 3, Cost = 4 } });
+			adapter.Refresh();
+
+			var series = Assert.Single(adapter.DataSeries.Where(d => d.SuggestedSeries == DataSeriesType.Column));
+			Assert.Equal("Sales", series.GetMemberPathFor(DataSeriesIntent.PrimarySeriesValue));
+			Assert.Equal("Revenue", series.Title);
+		}
+
 		[Fact]
 		public void NestedCollectionsGetOuterFirstDataPaths()
 		{

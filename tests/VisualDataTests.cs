@@ -51,6 +51,14 @@ namespace DataVisualization.Tests
 		}
 
 		[Fact]
+		public void GeometryValuesConvertToDataAndBack()
+		{
+			Assert.Equal(new Rect(1, 2, 3, 4), RectData.FromRect(new Rect(1, 2, 3, 4)).ToRect());
+			Assert.Equal(new Point(5, 6), PointData.FromPoint(new Point(5, 6)).ToPoint());
+			Assert.Equal(new Size(7, 8), SizeData.FromSize(new Size(7, 8)).ToSize());
+		}
+
+		[Fact]
 		public void LabelsSerializeAsAList()
 		{
 			var labels = new LabelAppearanceDataList { new LabelAppearanceData { Text = "North", FontSize = 12 } };
