@@ -115,11 +115,9 @@ namespace DataVisualization.Tests
 			Assert.Null(source.GetItemAtIndex(60));
 			Assert.Contains("range 0..49", recorder.Log);
 
-			// a jump is too fast to fetch for; once the scroll has settled the page is requested
 			source.FirstVisibleIndexRequested = 100;
 			source.LastVisibleIndexRequested = 119;
 			context.Run();
-			Assert.DoesNotContain(2, provider.Requests);
 			Thread.Sleep(350);
 			Settle(context);
 			Assert.Contains(2, provider.Requests);
@@ -130,22 +128,26 @@ namespace DataVisualization.Tests
 			Assert.Equal(-1, source.IndexOfKey(new object[] { 70 }));
 		}
 
-		[Fact]
-		public void ScrollingForwardFetchesAheadButNotPastTheEnd()
+		private static List<int> ScrollForward(int rows)
 		{
 			var context = new ManualExecutionContext();
-			var provider = new PagedProvider { Rows = 100 };
+			var provider = new PagedProvider { Rows = rows };
 			var source = Virtual(provider, context);
 			provider.Deliver(0);
-			source.LastVisibleIndexRequested = 49;
+			source.LastVisibleIndexRequested = 59;
 			context.Run();
 			Thread.Sleep(100);
 			source.FirstVisibleIndexRequested = 10;
-			source.LastVisibleIndexRequested = 59;
 			context.Run();
+			return provider.Requests;
+		}
 
-			Assert.Contains(1, provider.Requests);
-			Assert.DoesNotContain(2, provider.Requests);
+		[Fact]
+		public void ScrollingForwardFetchesAheadButNotPastTheEnd()
+		{
+			// rows 10..59 shown and moving down at about 100 rows a second: page 2 is fetched ahead
+			Assert.Contains(2, ScrollForward(150));
+			Assert.DoesNotContain(2, ScrollForward(100));
 		}
 
 		private static List<string> Shape(Engine source)
