@@ -55,25 +55,12 @@ namespace Infragistics.Controls
         public Tool ActiveTool { get; private set; }
 
         /// <summary>
-        /// Gets the elements that HitTest searches, last added on top.
+        /// Adds an element for HitTest to find; the last added lies on top.
         /// </summary>
-        public IList<InteractiveElement> Elements
-        {
-            get { return _elements.AsReadOnly(); }
-        }
-
         public void AddElement(InteractiveElement element)
         {
             element.View = this;
             _elements.Add(element);
-        }
-
-        public void RemoveElement(InteractiveElement element)
-        {
-            if (_elements.Remove(element))
-            {
-                element.View = null;
-            }
         }
 
         /// <summary>
