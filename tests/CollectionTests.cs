@@ -27,6 +27,18 @@ namespace DataVisualization.Tests
 		}
 
 		[Fact]
+		public void SyncableCollectionsShareMoves()
+		{
+			var a = new SyncableObservableCollection<string> { "w", "x", "y", "z" };
+			var b = new SyncableObservableCollection<string>();
+			a.SyncTarget = b;
+			a.Move(0, 3);
+			Assert.Equal(new[] { "x", "y", "z", "w" }, b);
+			a.RemoveAt(0);
+			Assert.Equal(a, b);
+		}
+
+		[Fact]
 		public void LruCacheEvictsTheLeastRecentlyUsed()
 		{
 			var cache = new LRUCache<string, int>(2);

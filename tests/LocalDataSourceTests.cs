@@ -166,6 +166,86 @@ namespace DataVisualization.Tests
 			Assert.Equal(new[] { "2", "3", "SectionFooter", "1", "4", "SectionFooter" }, Shape(footers));
 		}
 
+		private static ObservableCollection<Row> ThreeGroups()
+		{
+			return new ObservableCollection<Row>(Rows()) { new Row { Id = 5, Group = "c" } };
+		}
+
+		private static Engine Grouped(IEnumerable items, Action<Engine> setup = null)
+		{
+			return Local(items, s =>
+			{
+				s.GroupDescriptions.Add(new SortDescription("Group", ListSortDirection.Ascending));
+				if (setup != null)
+					setup(s);
+			});
+		}
+
+		[Fact]
+		public void StickyRowsFollowLayoutChanges()
+		{
+			var items = ThreeGroups();
+			var source = Grouped(items, s => s.ShouldEmitSectionFooters = true);
+			source.LastVisibleIndexRequested = source.ActualCount - 1;
+			Assert.Equal(new[] { 0, 3, 4, 7, 8, 10 }, source.GetStickyRows());
+
+			source.ShouldEmitSectionFooters = false;
+			((ManualExecutionContext)source.ExecutionContext).Run();
+			source.LastVisibleIndexRequested = source.ActualCount - 1;
+			Assert.Equal(new[] { 0, 3, 6 }, source.GetStickyRows());
+
+			items.Add(new Row { Id = 6, Group = "a" });
+			source.LastVisibleIndexRequested = source.ActualCount - 1;
+			Assert.Equal(new[] { 0, 4, 7 }, source.GetStickyRows());
+		}
+
+		[Fact]
+		public void PinsInAGroupedViewAfterALatePrimaryKey()
+		{
+			var source = Grouped(Rows());
+			var recorder = new Recorder();
+			source.UpdateNotifier = recorder;
+			source.PrimaryKey = new[] { "Id" };
+			source.PinRow(new object[] { 4 });
+
+			Assert.Equal(new[] { "insert 4" }, recorder.Log);
+			Assert.Equal(DataSourceRowType.ShiftedRow, source.GetRowType(4));
+			Assert.Equal(4, source.GetItemPropertyAtIndex(4, "Id"));
+		}
+
+		[Fact]
+		public void GroupedViewsTakeInsertsOnHeadersAndIntoEmptyViews()
+		{
+			var items = ThreeGroups();
+			var source = Grouped(items);
+			var recorder = new Recorder();
+			source.UpdateNotifier = recorder;
+			items.Add(new Row { Id = 7, Group = "b" });
+			Assert.Equal(new[] { "insert 4" }, recorder.Log);
+			Assert.Equal(new[] { "SectionHeader", "2", "3", "SectionHeader", "7", "1", "4", "SectionHeader", "5" }, Shape(source));
+
+			items.Clear();
+			items.Add(new Row { Id = 8, Group = "z" });
+			Assert.Equal(new[] { "SectionHeader", "8" }, Shape(source));
+			Assert.Equal("z", source.GetItemPropertyAtIndex(0, "Group"));
+
+			var empty = new ObservableCollection<Row>();
+			var started = Grouped(empty);
+			empty.Add(new Row { Id = 8, Group = "z" });
+			Assert.Equal(new[] { "SectionHeader", "8" }, Shape(started));
+
+			items = new ObservableCollection<Row>(Rows());
+			var pinned = Local(items, s =>
+			{
+				s.PrimaryKey = new[] { "Id" };
+				s.SortDescriptions.Add(new SortDescription("Id", ListSortDirection.Ascending));
+			});
+			pinned.PinRow(new object[] { 4 });
+			items.Clear();
+			items.Add(new Row { Id = 4 });
+			Assert.Equal(new[] { "ShiftedRow", "4" }, Shape(pinned));
+		}
+
 		[Fact]
 		public void PinsAndUnpinsRowsByKey()
 		{

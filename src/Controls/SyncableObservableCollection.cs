@@ -376,6 +376,11 @@ namespace Infragistics.Controls
                     }
                     break;
                 case NotifyCollectionChangedAction.Move:
+                    {
+                        var moved = to[e.OldStartingIndex];
+                        to.RemoveAt(e.OldStartingIndex);
+                        to.Insert(e.NewStartingIndex, moved);
+                    }
                     break;                
                 default:
                     break;

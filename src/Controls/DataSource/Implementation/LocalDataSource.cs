@@ -419,6 +419,15 @@ namespace Infragistics.Controls.DataSource.Implementation
 		}
 		#endregion
 
+		protected override void OnActualPrimaryKeyChangedOverrride(string[] oldValue, string[] newValue)
+		{
+			if (_view != null)
+			{
+				_view.PrimaryKeyComparer = GetPrimaryKeyComparer();
+			}
+			this.QueueAutoRefresh();
+		}
+
 		#region GetPrimaryKeyComparer
 		private DataSourcePropertiesComparer GetPrimaryKeyComparer()
 		{
@@ -642,6 +651,7 @@ namespace Infragistics.Controls.DataSource.Implementation
 		internal void OnViewClearItems()
 		{
 			
+			_lastStartSection = -1;
 			this.ActualCount = _view.View.Count;
 			this.OnBroadcastClearItems();
 		}
@@ -649,12 +659,14 @@ namespace Infragistics.Controls.DataSource.Implementation
 		internal void OnViewSetItem(int index, object oldItem, object newItem)
 		{
 			
+			_lastStartSection = -1;
 			this.ActualCount = _view.View.Count;
 			this.OnBroadcastSetItem(index, oldItem, newItem);
 		}
 
 		internal void OnViewInsertItem(int index, object newItem)
 		{
+			_lastStartSection = -1;
 			this.ActualCount = _view.View.Count;
 			this.OnBroadcastInsertItem(index,  newItem);
 		}
@@ -662,6 +674,7 @@ namespace Infragistics.Controls.DataSource.Implementation
 		internal void OnViewRemoveItem(int index, object oldItem)
 		{
 			
+			_lastStartSection = -1;
 			this.ActualCount = _view.View.Count;
 			this.OnBroadcastRemoveItem(index, oldItem);
 		}

@@ -211,7 +211,7 @@ namespace Infragistics.Controls.DataSource.Implementation
             // to find the correct location
             int sss;
             sss = (section.SectionStartIndex + section.PinnedCount);
-            InjectShiftedRowAtLocation(sss, targetRow);
+            sss = InjectShiftedRowAtLocation(sss, targetRow);
             section.PinnedCount += 1;
             section.SectionEndIndex += 1;
             section.FirstRowDisplacement += 1;
@@ -224,7 +224,7 @@ namespace Infragistics.Controls.DataSource.Implementation
 
         private int InjectShiftedRowAtLocation(SectionData section, int location, object targetRow)
         {
-            InjectShiftedRowAtLocation(location, targetRow);
+            location = InjectShiftedRowAtLocation(location, targetRow);
             section.PinnedCount += 1;
             section.SectionEndIndex += 1;
             section.FirstRowDisplacement +=1;
@@ -250,7 +250,7 @@ namespace Infragistics.Controls.DataSource.Implementation
 			_view.Insert(locationToInjectAt, virtualRow);
 
             
-            return location + 1;
+            return locationToInjectAt;
         }
 
         private int InjectSortedShiftedRow(SectionData section, object targetRow)
@@ -552,6 +552,11 @@ namespace Infragistics.Controls.DataSource.Implementation
         private void OnClearItems()
 		{
 			_view.Clear();
+			_sectionMap.Clear();
+			if (!_hasSections)
+			{
+				_sectionMap.Sections.Add(new SectionData());
+			}
 			if (UpdateNotifier != null)
 			{
 				UpdateNotifier.NotifyClearItems();
@@ -596,18 +601,31 @@ namespace Infragistics.Controls.DataSource.Implementation
 
 		private void OnInsertItem(int newIndex, object newItem)
 		{
-			InsertAndAdjustSectionData(newIndex, newItem);
-
-			if (UpdateNotifier != null)
+			if (_hasSections && !_sectionMap.HasSections)
 			{
-				UpdateNotifier.NotifyInsertItem(newIndex, newItem);
+				// the first row of an empty grouped view starts its section as a refresh does
+				_view.Insert(0, newItem);
+				InsertVirtualRows();
+				newIndex = _view.IndexOf(newItem);
+				if (UpdateNotifier != null)
+				{
+					UpdateNotifier.NotifyClearItems();
+				}
+			}
+			else
+			{
+				newIndex = InsertAndAdjustSectionData(newIndex, newItem);
+				if (UpdateNotifier != null)
+				{
+					UpdateNotifier.NotifyInsertItem(newIndex, newItem);
+				}
 			}
 
 			//now the data representation part
 			UpdateSectionsOnInsert(newIndex, newItem);
 		}
 
-		private void InsertAndAdjustSectionData(int newIndex, object newItem)
+		private int InsertAndAdjustSectionData(int newIndex, object newItem)
 		{
 			if (_hasSections)
 			{
@@ -640,6 +658,7 @@ namespace Infragistics.Controls.DataSource.Implementation
 				_sectionMap.OffsetSucceedingSections(section, 1, 0);
 			}
 			_view.Insert(newIndex, newItem);
+			return newIndex;
 		}
 
 		private void UpdateSectionsOnInsert(int newIndex, object newItem)
