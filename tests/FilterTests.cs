@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using Infragistics.Controls.DataSource;
 using Xunit;
 
@@ -44,6 +45,31 @@ namespace DataVisualization.Tests
 			Assert.True(Matches(f.Or(f.Not(f.Contains(f.Property("Name"), "x")), f.Contains(f.Property("Name"), "y")), new Item { Name = "ab" }));
 		}
 
+		private static string Matching(FilterExpression filter)
+		{
+			var items = new[] { new Item { Name = "Apple", Value = 2.5 }, new Item { Name = "avocado", Value = 4.0 }, new Item { Name = "Banana", Value = 0.5 }, new Item { Name = "Axe", Value = 10.0 } };
+			return string.Join(",", items.Where(i => Matches(filter, i)).Select(i => i.Name));
+		}
+
+		[Fact]
+		public void NumbersOfMixedTypesAndNullCompare()
+		{
+			var price = FilterExpression.Property("Value");
+			Assert.Equal("avocado,Axe", Matching(price.IsGreaterThan(3)));
+			Assert.Equal("Axe", Matching(price.Add(1).IsGreaterThan(5.0)));
+			Assert.Equal("", Matching(price.IsEqualTo(null)));
+			Assert.Equal("Apple,avocado,Banana,Axe", Matching(FilterExpression.Property("Name").IsNotEqualTo(null)));
+		}
+
+		[Fact]
+		public void TimeComparesTheTimeOfDay()
+		{
+			var time = FilterExpression.Function(FilterExpressionFunctionType.Time, FilterExpression.Property("Value"))
+				.IsEqualTo(FilterExpression.Function(FilterExpressionFunctionType.Time, FilterExpression.Literal(new DateTime(1999, 1, 1, 10, 0, 0))));
+			Assert.True(Matches(time, new Item { Value = new DateTime(2024, 5, 6, 10, 0, 0) }));
+			Assert.False(Matches(time, new Item { Value = new DateTime(1999, 1, 1, 11, 0, 0) }));
+		}
+
 		[Fact]
 		public void IsOfAndCastUseTheirValueAndType()
 		{
@@ -54,6 +80,7 @@ namespace DataVisualization.Tests
 			Assert.False(Matches(f.IsOf(f.Property("Value"), DataSourceSchemaPropertyType.StringValue), new Item { Value = 5 }));
 			Assert.Equal(7, f.Cast(f.Property("Value"), DataSourceSchemaPropertyType.IntValue).Evaluate(new Item { Value = 7 }, new DataSourceLocalDataProvider(), null));
 			Assert.Null(FilterExpression.Property("Value").Cast("String").Evaluate(new Item { Value = 7 }, new DataSourceLocalDataProvider(), null));
+			Assert.Null(FilterExpression.Property("Value").Cast("Int32").Evaluate(new Item(), new DataSourceLocalDataProvider(), null));
 		}
 
 		[Fact]

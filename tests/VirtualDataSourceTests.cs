@@ -16,24 +16,25 @@ namespace DataVisualization.Tests
 		public int Rows;
 		public ISectionInformation[] Sections;
 		public readonly List<int> Requests = new List<int>();
-		public static readonly IDataSourceSchema RowSchema = new DefaultDataSourceSchema(new[] { "Id" }, new[] { DataSourceSchemaPropertyType.IntValue }, new[] { "Id" }, new[] { new string[0] });
+		public IDataSourceSchema Schema = new DefaultDataSourceSchema(new[] { "Id" }, new[] { DataSourceSchemaPropertyType.IntValue }, new[] { "Id" }, new[] { new string[0] });
+		public Func<int, object> Item = i => i;
 
 		private class Page : IDataSourcePage
 		{
 			public int Index, First, Size;
-			public ISectionInformation[] Sections;
+			public PagedProvider Provider;
 			public int Count() { return Size; }
-			public object GetItemAtIndex(int index) { return First + index; }
-			public object GetItemValueAtIndex(int index, string valueName) { return First + index; }
+			public object GetItemAtIndex(int index) { return Provider.Item(First + index); }
+			public object GetItemValueAtIndex(int index, string valueName) { return GetItemAtIndex(index); }
 			public int PageIndex() { return Index; }
-			public IDataSourceSchema Schema() { return RowSchema; }
-			public ISectionInformation[] GetGroupInformation() { return Sections; }
+			public IDataSourceSchema Schema() { return Provider.Schema; }
+			public ISectionInformation[] GetGroupInformation() { return Provider.Sections; }
 		}
 
 		public void Deliver(int page)
 		{
 			int first = page * PageSizeRequested;
-			PageLoaded(new Page { Index = page, First = first, Size = Math.Min(PageSizeRequested, Rows - first), Sections = Sections }, Rows, PageSizeRequested);
+			PageLoaded(new Page { Index = page, First = first, Size = Math.Min(PageSizeRequested, Rows - first), Provider = this }, Rows, PageSizeRequested);
 		}
 
 		public void AddPageRequest(int pageIndex, DataSourcePageRequestPriority priority) { Requests.Add(pageIndex); }
@@ -49,7 +50,7 @@ namespace DataVisualization.Tests
 		public int IndexOfItem(object item) { return -1; }
 		public int IndexOfKey(object[] key) { return -1; }
 		public event DataSourceDataProviderSchemaChangedHandler SchemaChanged { add { } remove { } }
-		public IDataSourceSchema ActualSchema { get { return RowSchema; } }
+		public IDataSourceSchema ActualSchema { get { return Schema; } }
 		public IDataSourceExecutionContext ExecutionContext { get; set; }
 		public IDataSourceDataProviderUpdateNotifier UpdateNotifier { get; set; }
 		public bool DeferAutoRefresh { get; set; }
@@ -128,6 +129,22 @@ namespace DataVisualization.Tests
 			Assert.Equal(-1, source.IndexOfKey(new object[] { 70 }));
 		}
 
+		[Fact]
+		public void KeysAreComparedByTheSchemaThatCameWithAPage()
+		{
+			var context = new ManualExecutionContext();
+			var t0 = new DateTime(2020, 1, 1);
+			var provider = new PagedProvider
+			{
+				Rows = 5,
+				Item = i => t0.AddMilliseconds(i),
+				Schema = new DefaultDataSourceSchema(new[] { "When" }, new[] { DataSourceSchemaPropertyType.ObjectValue }, new[] { "When" }, new[] { new string[0] }),
+			};
+			var source = Virtual(provider, context, s => s.PrimaryKey = new[] { "When" });
+			provider.Deliver(0);
+			Assert.Equal(2, source.IndexOfKey(new object[] { t0.AddMilliseconds(2) }));
+		}
+
 		private static List<int> ScrollForward(int rows)
 		{
 			var context = new ManualExecutionContext();
@@ -159,6 +176,18 @@ namespace DataVisualization.Tests
 			}).ToList();
 		}
 
+		private static Engine Sectioned(PagedProvider provider, ManualExecutionContext context, bool headersAndFooters)
+		{
+			return Virtual(provider, context, s =>
+			{
+				s.ExternalDataSource = new Grouping();
+				s.PrimaryKey = new[] { "Id" };
+				s.GroupDescriptions.Add(new System.ComponentModel.SortDescription("G", System.ComponentModel.ListSortDirection.Ascending));
+				s.ShouldEmitSectionHeaders = headersAndFooters;
+				s.ShouldEmitSectionFooters = headersAndFooters;
+			});
+		}
+
 		[Fact]
 		public void SectionsFromTheProviderGetHeadersAndFooters()
 		{
@@ -172,13 +201,7 @@ namespace DataVisualization.Tests
 					new DefaultSectionInformation(3, 4, new[] { "G" }, new object[] { "b" }),
 				},
 			};
-			var source = Virtual(provider, context, s =>
-			{
-				s.ExternalDataSource = new Grouping();
-				s.GroupDescriptions.Add(new System.ComponentModel.SortDescription("G", System.ComponentModel.ListSortDirection.Ascending));
-				s.ShouldEmitSectionHeaders = true;
-				s.ShouldEmitSectionFooters = true;
-			});
+			var source = Sectioned(provider, context, true);
 			var recorder = new Recorder();
 			source.UpdateNotifier = recorder;
 			provider.Deliver(0);
@@ -191,17 +214,35 @@ namespace DataVisualization.Tests
 		}
 
 		[Fact]
+		public void SectionRowsAreFoundAtTheirRowIndexAndAreNoPlaceholders()
+		{
+			var context = new ManualExecutionContext();
+			var provider = new PagedProvider
+			{
+				Rows = 10,
+				Sections = new ISectionInformation[]
+				{
+					new DefaultSectionInformation(0, 2, new[] { "G" }, new object[] { "a" }),
+					new DefaultSectionInformation(3, 5, new[] { "G" }, new object[] { "b" }),
+					new DefaultSectionInformation(6, 9, new[] { "G" }, new object[] { "c" }),
+				},
+			};
+			var source = Sectioned(provider, context, true);
+			provider.Deliver(0);
+
+			Assert.Equal(8, source.GetItemAtIndex(13));
+			Assert.Equal(13, source.IndexOfItem(8));
+			Assert.Equal(13, source.IndexOfKey(new object[] { 8 }));
+			Assert.False(source.IsPlaceholderItem(0));
+			Assert.False(source.IsPlaceholderItem(13));
+		}
+
+		[Fact]
 		public void SectionsWithoutHeadersStartWithData()
 		{
 			var context = new ManualExecutionContext();
 			var provider = new PagedProvider { Rows = 3, Sections = new ISectionInformation[] { new DefaultSectionInformation(0, 2, new[] { "G" }, new object[] { "a" }) } };
-			var source = Virtual(provider, context, s =>
-			{
-				s.ExternalDataSource = new Grouping();
-				s.GroupDescriptions.Add(new System.ComponentModel.SortDescription("G", System.ComponentModel.ListSortDirection.Ascending));
-				s.ShouldEmitSectionHeaders = false;
-				s.ShouldEmitSectionFooters = false;
-			});
+			var source = Sectioned(provider, context, false);
 			provider.Deliver(0);
 
 			Assert.Equal(new[] { "0", "1", "2" }, Shape(source));
@@ -213,9 +254,15 @@ namespace DataVisualization.Tests
 			public readonly List<int> Loaded = new List<int>();
 			public readonly ManualResetEventSlim Done = new ManualResetEventSlim();
 
+			// The worker holds its callback and context through weak references: the test holds them here.
+			private readonly DataSourcePageLoadedCallback _loaded;
+			private readonly ManualExecutionContext _context;
+
 			public Worker(ManualExecutionContext context, DataSourcePageLoadedCallback loaded)
 				: base(new AsyncVirtualDataSourceDataProviderWorkerSettings { PageSizeRequested = 10, TimeoutMilliseconds = 100, ExecutionContext = context, PageLoaded = loaded })
 			{
+				_loaded = loaded;
+				_context = context;
 			}
 
 			public void Run() { Task.Run(() => DoWork()); }
@@ -245,12 +292,18 @@ namespace DataVisualization.Tests
 			public bool Last(int pageIndex, int count) { ActualCount = count; return IsLastPage(pageIndex); }
 		}
 
+		// Made outside the test's frame, so that a collection finds the callback only where the worker holds it.
+		private static Worker Counting(ManualExecutionContext context, int[] loadedCount)
+		{
+			return new Worker(context, (page, count, size) => loadedCount[0] = count) { Failures = 1 };
+		}
+
 		[Fact]
 		public void WorkerFetchesPagesAndRetriesFailures()
 		{
 			var context = new ManualExecutionContext();
-			int loadedCount = -1;
-			var worker = new Worker(context, (page, count, size) => loadedCount = count) { Failures = 1 };
+			var loadedCount = new[] { -1 };
+			var worker = Counting(context, loadedCount);
 			worker.Run();
 			try
 			{
@@ -258,10 +311,11 @@ namespace DataVisualization.Tests
 				Assert.True(worker.Done.Wait(5000));
 				Assert.Single(context.Delayed);
 				worker.Done.Reset();
+				GC.Collect();
 				context.Delayed[0]();
 				Assert.True(worker.Done.Wait(5000));
 				lock (worker.Loaded) Assert.Equal(new[] { 3 }, worker.Loaded);
-				Assert.Equal(25, loadedCount);
+				Assert.Equal(25, loadedCount[0]);
 			}
 			finally
 			{

@@ -435,6 +435,14 @@ namespace Infragistics.Controls.DataSource
 				// Things become weird here.  IE, "Which is bigger, NaN or 0"??? Let's not allow it.
 				return false;
 			}
+			// Two numbers of different types are compared in the type that arithmetic would add
+			// them in, so the double 2.5 is less than the int 3.
+			System.Type numericType = GetNumericType(leftVal, rightVal);
+			if (numericType != null)
+			{
+				toCompareLeft = (System.IComparable)System.Convert.ChangeType(leftVal, numericType);
+				rightVal = System.Convert.ChangeType(rightVal, numericType);
+			}
 			// When the left value implements IComparable, it drives the comparison. For example,
 			// left 5 and right 3 gives CompareTo 1, so GreaterThan is true and LessThanOrEqual
 			// false.
@@ -442,9 +450,10 @@ namespace Infragistics.Controls.DataSource
 			{
 				if (rightVal == null)
 				{
-					// If rightVal is null, left is compared to 0,
-					// and if it is equal to 0, we treat it as non-zero.
-					returnedVal = toCompareLeft.CompareTo(0);
+					// If rightVal is null, a number on the left is compared to 0 of its type,
+					// and if it is equal to 0, we treat it as non-zero. Any other value counts
+					// as greater, as in the text comparison below.
+					returnedVal = GetNumericType(leftVal, leftVal) != null ? toCompareLeft.CompareTo(System.Convert.ChangeType(0, leftVal.GetType())) : 1;
 					// Traced with an int on the left and a null right side: 5 compares as 1, so
 					// GreaterThan is true. 0 compares as 0 and is turned into -1, so Equal is
 					// false and LessThan is true.
@@ -465,7 +474,7 @@ namespace Infragistics.Controls.DataSource
 					if (leftVal == null)
 					{
 						// always flip the logic when comparing to null
-						int flipper = toCompareRight.CompareTo(0);
+						int flipper = GetNumericType(rightVal, rightVal) != null ? toCompareRight.CompareTo(System.Convert.ChangeType(0, rightVal.GetType())) : 1;
 						if (flipper == 0)
 						{
 							returnedVal = 1;
@@ -594,6 +603,17 @@ namespace Infragistics.Controls.DataSource
 			throw new System.InvalidOperationException();
 		}
 		/// <summary>
+		/// Gets the first of decimal, double, float, long, int, short and byte that either value has,
+		/// as the arithmetic branches pick it, or null unless both values are such numbers.
+		/// </summary>
+		private static System.Type GetNumericType(object leftVal, object rightVal)
+		{
+			System.Type[] order = { typeof(decimal), typeof(double), typeof(float), typeof(long), typeof(int), typeof(short), typeof(byte) };
+			int left = leftVal == null ? -1 : System.Array.IndexOf(order, leftVal.GetType());
+			int right = rightVal == null ? -1 : System.Array.IndexOf(order, rightVal.GetType());
+			return left < 0 || right < 0 ? null : order[System.Math.Min(left, right)];
+		}
+		/// <summary>
 		/// Evaluates the expression for a logical operator
 		/// </summary>
 		private object EvaluateLogical(object item, Infragistics.Controls.DataSource.IDataSourceDataProvider dataProvider, Infragistics.Controls.DataSource.IDataSourceSchema schema)
@@ -678,34 +698,33 @@ namespace Infragistics.Controls.DataSource
 				return leftVal;
 			}
 			// Branches are tried in a fixed order: decimal, double, float, long, int, short, byte.
-			// The first type found on either side picks the branch. Each branch unboxes both
-			// values to its type, which succeeds only when each value is boxed as exactly that
-			// type.
+			// The first type found on either side picks the branch. Each branch converts both
+			// values to its type, so a double and an int are added as doubles.
 			if (leftVal is decimal || rightVal is decimal)
 			{
 				switch (this.Operator)
 				{
 					case Infragistics.Controls.DataSource.FilterExpressionOperatorType.Add:
 						{
-							return (decimal)leftVal + (decimal)rightVal;
+							return System.Convert.ToDecimal(leftVal) + System.Convert.ToDecimal(rightVal);
 						}
 					case Infragistics.Controls.DataSource.FilterExpressionOperatorType.Divide:
 						{
 							// Decimal division and modulo by zero throw DivideByZeroException,
 							// while the double and float branches return Infinity or NaN instead.
-							return (decimal)leftVal / (decimal)rightVal;
+							return System.Convert.ToDecimal(leftVal) / System.Convert.ToDecimal(rightVal);
 						}
 					case Infragistics.Controls.DataSource.FilterExpressionOperatorType.Modulo:
 						{
-							return (decimal)leftVal % (decimal)rightVal;
+							return System.Convert.ToDecimal(leftVal) % System.Convert.ToDecimal(rightVal);
 						}
 					case Infragistics.Controls.DataSource.FilterExpressionOperatorType.Multiply:
 						{
-							return (decimal)leftVal * (decimal)rightVal;
+							return System.Convert.ToDecimal(leftVal) * System.Convert.ToDecimal(rightVal);
 						}
 					case Infragistics.Controls.DataSource.FilterExpressionOperatorType.Subtract:
 						{
-							return (decimal)leftVal - (decimal)rightVal;
+							return System.Convert.ToDecimal(leftVal) - System.Convert.ToDecimal(rightVal);
 						}
 				}
 			}
@@ -715,23 +734,23 @@ namespace Infragistics.Controls.DataSource
 				{
 					case Infragistics.Controls.DataSource.FilterExpressionOperatorType.Add:
 						{
-							return (double)leftVal + (double)rightVal;
+							return System.Convert.ToDouble(leftVal) + System.Convert.ToDouble(rightVal);
 						}
 					case Infragistics.Controls.DataSource.FilterExpressionOperatorType.Divide:
 						{
-							return (double)leftVal / (double)rightVal;
+							return System.Convert.ToDouble(leftVal) / System.Convert.ToDouble(rightVal);
 						}
 					case Infragistics.Controls.DataSource.FilterExpressionOperatorType.Modulo:
 						{
-							return (double)leftVal % (double)rightVal;
+							return System.Convert.ToDouble(leftVal) % System.Convert.ToDouble(rightVal);
 						}
 					case Infragistics.Controls.DataSource.FilterExpressionOperatorType.Multiply:
 						{
-							return (double)leftVal * (double)rightVal;
+							return System.Convert.ToDouble(leftVal) * System.Convert.ToDouble(rightVal);
 						}
 					case Infragistics.Controls.DataSource.FilterExpressionOperatorType.Subtract:
 						{
-							return (double)leftVal - (double)rightVal;
+							return System.Convert.ToDouble(leftVal) - System.Convert.ToDouble(rightVal);
 						}
 				}
 			}
@@ -741,23 +760,23 @@ namespace Infragistics.Controls.DataSource
 				{
 					case Infragistics.Controls.DataSource.FilterExpressionOperatorType.Add:
 						{
-							return (float)leftVal + (float)rightVal;
+							return System.Convert.ToSingle(leftVal) + System.Convert.ToSingle(rightVal);
 						}
 					case Infragistics.Controls.DataSource.FilterExpressionOperatorType.Divide:
 						{
-							return (float)leftVal / (float)rightVal;
+							return System.Convert.ToSingle(leftVal) / System.Convert.ToSingle(rightVal);
 						}
 					case Infragistics.Controls.DataSource.FilterExpressionOperatorType.Modulo:
 						{
-							return (float)leftVal % (float)rightVal;
+							return System.Convert.ToSingle(leftVal) % System.Convert.ToSingle(rightVal);
 						}
 					case Infragistics.Controls.DataSource.FilterExpressionOperatorType.Multiply:
 						{
-							return (float)leftVal * (float)rightVal;
+							return System.Convert.ToSingle(leftVal) * System.Convert.ToSingle(rightVal);
 						}
 					case Infragistics.Controls.DataSource.FilterExpressionOperatorType.Subtract:
 						{
-							return (float)leftVal - (float)rightVal;
+							return System.Convert.ToSingle(leftVal) - System.Convert.ToSingle(rightVal);
 						}
 				}
 			}
@@ -767,23 +786,23 @@ namespace Infragistics.Controls.DataSource
 				{
 					case Infragistics.Controls.DataSource.FilterExpressionOperatorType.Add:
 						{
-							return (long)leftVal + (long)rightVal;
+							return System.Convert.ToInt64(leftVal) + System.Convert.ToInt64(rightVal);
 						}
 					case Infragistics.Controls.DataSource.FilterExpressionOperatorType.Divide:
 						{
-							return (long)leftVal / (long)rightVal;
+							return System.Convert.ToInt64(leftVal) / System.Convert.ToInt64(rightVal);
 						}
 					case Infragistics.Controls.DataSource.FilterExpressionOperatorType.Modulo:
 						{
-							return (long)leftVal % (long)rightVal;
+							return System.Convert.ToInt64(leftVal) % System.Convert.ToInt64(rightVal);
 						}
 					case Infragistics.Controls.DataSource.FilterExpressionOperatorType.Multiply:
 						{
-							return (long)leftVal * (long)rightVal;
+							return System.Convert.ToInt64(leftVal) * System.Convert.ToInt64(rightVal);
 						}
 					case Infragistics.Controls.DataSource.FilterExpressionOperatorType.Subtract:
 						{
-							return (long)leftVal - (long)rightVal;
+							return System.Convert.ToInt64(leftVal) - System.Convert.ToInt64(rightVal);
 						}
 				}
 			}
@@ -796,23 +815,23 @@ namespace Infragistics.Controls.DataSource
 				{
 					case Infragistics.Controls.DataSource.FilterExpressionOperatorType.Add:
 						{
-							return (int)leftVal + (int)rightVal;
+							return System.Convert.ToInt32(leftVal) + System.Convert.ToInt32(rightVal);
 						}
 					case Infragistics.Controls.DataSource.FilterExpressionOperatorType.Divide:
 						{
-							return (int)leftVal / (int)rightVal;
+							return System.Convert.ToInt32(leftVal) / System.Convert.ToInt32(rightVal);
 						}
 					case Infragistics.Controls.DataSource.FilterExpressionOperatorType.Modulo:
 						{
-							return (int)leftVal % (int)rightVal;
+							return System.Convert.ToInt32(leftVal) % System.Convert.ToInt32(rightVal);
 						}
 					case Infragistics.Controls.DataSource.FilterExpressionOperatorType.Multiply:
 						{
-							return (int)leftVal * (int)rightVal;
+							return System.Convert.ToInt32(leftVal) * System.Convert.ToInt32(rightVal);
 						}
 					case Infragistics.Controls.DataSource.FilterExpressionOperatorType.Subtract:
 						{
-							return (int)leftVal - (int)rightVal;
+							return System.Convert.ToInt32(leftVal) - System.Convert.ToInt32(rightVal);
 						}
 				}
 			}
@@ -824,23 +843,23 @@ namespace Infragistics.Controls.DataSource
 				{
 					case Infragistics.Controls.DataSource.FilterExpressionOperatorType.Add:
 						{
-							return (short)leftVal + (short)rightVal;
+							return System.Convert.ToInt16(leftVal) + System.Convert.ToInt16(rightVal);
 						}
 					case Infragistics.Controls.DataSource.FilterExpressionOperatorType.Divide:
 						{
-							return (short)leftVal / (short)rightVal;
+							return System.Convert.ToInt16(leftVal) / System.Convert.ToInt16(rightVal);
 						}
 					case Infragistics.Controls.DataSource.FilterExpressionOperatorType.Modulo:
 						{
-							return (short)leftVal % (short)rightVal;
+							return System.Convert.ToInt16(leftVal) % System.Convert.ToInt16(rightVal);
 						}
 					case Infragistics.Controls.DataSource.FilterExpressionOperatorType.Multiply:
 						{
-							return (short)leftVal * (short)rightVal;
+							return System.Convert.ToInt16(leftVal) * System.Convert.ToInt16(rightVal);
 						}
 					case Infragistics.Controls.DataSource.FilterExpressionOperatorType.Subtract:
 						{
-							return (short)leftVal - (short)rightVal;
+							return System.Convert.ToInt16(leftVal) - System.Convert.ToInt16(rightVal);
 						}
 				}
 			}
@@ -852,23 +871,23 @@ namespace Infragistics.Controls.DataSource
 				{
 					case Infragistics.Controls.DataSource.FilterExpressionOperatorType.Add:
 						{
-							return (byte)leftVal + (byte)rightVal;
+							return System.Convert.ToByte(leftVal) + System.Convert.ToByte(rightVal);
 						}
 					case Infragistics.Controls.DataSource.FilterExpressionOperatorType.Divide:
 						{
-							return (byte)leftVal / (byte)rightVal;
+							return System.Convert.ToByte(leftVal) / System.Convert.ToByte(rightVal);
 						}
 					case Infragistics.Controls.DataSource.FilterExpressionOperatorType.Modulo:
 						{
-							return (byte)leftVal % (byte)rightVal;
+							return System.Convert.ToByte(leftVal) % System.Convert.ToByte(rightVal);
 						}
 					case Infragistics.Controls.DataSource.FilterExpressionOperatorType.Multiply:
 						{
-							return (byte)leftVal * (byte)rightVal;
+							return System.Convert.ToByte(leftVal) * System.Convert.ToByte(rightVal);
 						}
 					case Infragistics.Controls.DataSource.FilterExpressionOperatorType.Subtract:
 						{
-							return (byte)leftVal - (byte)rightVal;
+							return System.Convert.ToByte(leftVal) - System.Convert.ToByte(rightVal);
 						}
 				}
 			}
@@ -1197,9 +1216,9 @@ namespace Infragistics.Controls.DataSource
 
 						if (arg0 is System.DateTimeOffset)
 						{
-							return (System.DateTimeOffset)arg0;
+							return ((System.DateTimeOffset)arg0).TimeOfDay;
 						}
-						return (System.DateTime)arg0;
+						return ((System.DateTime)arg0).TimeOfDay;
 					}
 				case Infragistics.Controls.DataSource.FilterExpressionFunctionType.Now:
 					{
@@ -1233,7 +1252,7 @@ namespace Infragistics.Controls.DataSource
 						// non-null values yield null.
 						System.Type t = this.GetTargetType(arg1, arg2);
 						object s = arg0;
-						if (s == null) return true;
+						if (s == null) return null;
 						if (t == null)
 						{
 							return false;

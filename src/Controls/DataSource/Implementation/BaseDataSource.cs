@@ -274,6 +274,9 @@ namespace Infragistics.Controls.DataSource.Implementation
 				case BaseDataSource.PrimaryKeyPropertyName:
 					this.ActualPrimaryKey = this.PrimaryKey;
 					break;
+				case BaseDataSource.ActualSchemaPropertyName:
+					this._comparablesDirty = true;
+					break;
 				case BaseDataSource.ActualPrimaryKeyPropertyName:
 					this.OnActualPrimaryKeyChanged((string[])oldValue, (string[])newValue);
 					break;

@@ -540,9 +540,9 @@ namespace Infragistics.Controls.DataSource.Implementation
 
         public override bool IsPlaceholderItem(int index)
         {
-            int pageIndex = GetPageOffset(index)[0];
+            int[] pageOffset = GetPageOffset(index);
 
-            return !_actualPages.ContainsKey(pageIndex);
+            return pageOffset[1] != -1 && !_actualPages.ContainsKey(pageOffset[0]);
         }
 
         #region GetItemAtIndex
@@ -811,7 +811,7 @@ namespace Infragistics.Controls.DataSource.Implementation
                 for (j = 0; j < itemCount; j++)
                 {
                     if (AreEqual(dataSourcePage.GetItemAtIndex(j), item))
-                        return (int)keys[i] * ActualPageSize + j;
+                        return GetDisplacedIndex((int)keys[i] * ActualPageSize + j);
                 }
             }
             if (ActualDataProvider != null && ActualDataProvider.IsItemIndexLookupSupported)
@@ -859,7 +859,7 @@ namespace Infragistics.Controls.DataSource.Implementation
                 for (j = 0; j < itemCount; j++)
                 {
                     if (keyComparer.CompareToKey(dataSourcePage.GetItemAtIndex(j), key) == 0)
-                        return (int)keys[i] * ActualPageSize + j;
+                        return GetDisplacedIndex((int)keys[i] * ActualPageSize + j);
                 }
             }
             if (ActualDataProvider != null && ActualDataProvider.IsKeyIndexLookupSupported)
