@@ -2,6 +2,7 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
+using System.Collections.Specialized;
 using System.Linq;
 using System.Windows;
 using Infragistics.Controls.Charts.DataAdapters;
@@ -18,14 +19,37 @@ namespace DataVisualization.Tests
 		{
 			public IDataSourceLocalDataProvider GetDataProvider(object itemsSource)
 			{
-				var provider = new DataSourceLocalDataProvider();
-				if (itemsSource != null)
+				return new Provider { ItemsSource = itemsSource as IEnumerable };
+			}
+		}
+
+		// Mono's SetValue rejects null, so null clears the value; the callback runs in both cases.
+		internal class Provider : DataSourceLocalDataProvider, IDataSourceLocalDataProvider
+		{
+			public new IEnumerable ItemsSource
+			{
+				get { return base.ItemsSource; }
+				set
 				{
-					provider.SetValue(DataSourceLocalDataProvider.ItemsSourceProperty, itemsSource);
-					DataSourceLocalDataProvider.ItemsSourceProperty.GetMetadata(typeof(DataSourceLocalDataProvider)).PropertyChangedCallback(
-						provider, new DependencyPropertyChangedEventArgs(DataSourceLocalDataProvider.ItemsSourceProperty, null, itemsSource));
+					var old = base.ItemsSource;
+					if (value == null)
+						ClearValue(ItemsSourceProperty);
+					else
+						SetValue(ItemsSourceProperty, value);
+					ItemsSourceProperty.GetMetadata(typeof(DataSourceLocalDataProvider)).PropertyChangedCallback(
+						this, new DependencyPropertyChangedEventArgs(ItemsSourceProperty, old, value));
 				}
-				return provider;
+			}
+		}
+
+		internal class Watched : ObservableCollection<Sale>
+		{
+			public int Listeners;
+
+			public override event NotifyCollectionChangedEventHandler CollectionChanged
+			{
+				add { Listeners++; base.CollectionChanged += value; }
+				remove { Listeners--; base.CollectionChanged -= value; }
 			}
 		}
 
@@ -64,6 +88,29 @@ namespace DataVisualization.Tests
 			Assert.Equal(DataSeriesAxisType.Category, series.SuggestedPrimaryAxis);
 			Assert.Equal("Country", series.GetMemberPathFor(DataSeriesIntent.AxisLabelValue));
 			Assert.Equal("Column hints:  {PrimarySeriesValue Path = 'Sales'},  {AxisLabelValue Path = 'Country'}, ", string.Format("{0}", series));
+			Assert.Equal(2, adapter.DataSeries.Count);
+		}
+
+		[Fact]
+		public void DroppedProvidersStopListening()
+		{
+			var items = new Watched();
+			var adapter = Adapter(items);
+			adapter.Refresh();
+			foreach (var sale in Sales())
+				items.Add(sale);
+
+			Assert.Equal(1, items.Listeners);
+			Assert.Equal(2, adapter.DataSeries.Count);
+		}
+
+		[Fact]
+		public void AnEmptyInclusionListKeepsEveryProperty()
+		{
+			var adapter = Adapter(Sales());
+			adapter.IncludedProperties = new string[0];
+			adapter.Refresh();
+
 			Assert.Equal(2, adapter.DataSeries.Count);
 		}
 
@@ -130,6 +177,7 @@ namespace DataVisualization.Tests
 		public class Titled
 		{
 			public List<double> Values { get; set; }
+			public int[] Arr { get; set; }
 			[DataSeriesTitle("Money")]
 			public double Price { get; set; }
 			public string Name { get; set; }
@@ -139,6 +187,7 @@ namespace DataVisualization.Tests
 		private static DataSeriesDataProviderAnalyzer Analyzer(IEnumerable items)
 		{
 			var adapter = Adapter(items);
+			adapter.ExcludedProperties = new[] { "Arr" };
 			var context = new DataSeriesAdapterRunContext(adapter);
 			context.PushDataSource(new Providers().GetDataProvider(items));
 			return context.Analyzer;
@@ -149,7 +198,7 @@ namespace DataVisualization.Tests
 		{
 			var items = new[]
 			{
-				new Titled { Values = new List<double> { 1 }, Price = 1, When = new DateTimeOffset(2020, 1, 1, 0, 0, 0, TimeSpan.Zero) },
+				new Titled { Values = new List<double> { 1 }, Arr = new int[0], Price = 1, When = new DateTimeOffset(2020, 1, 1, 0, 0, 0, TimeSpan.Zero) },
 				new Titled { Values = new List<double> { 2 }, Price = 2, When = new DateTimeOffset(2020, 1, 2, 0, 0, 0, TimeSpan.Zero) },
 			};
 			var analyzer = Analyzer(items);
@@ -161,6 +210,7 @@ namespace DataVisualization.Tests
 			Assert.Equal("Money", analyzer.GetTitleString(null, new[] { "Price", "Name" }));
 			Assert.Equal("Price2 Qty", analyzer.ExpandCamelCasedWords("price2Qty"));
 			Assert.Equal("Unit Price - qty", analyzer.ExpandCamelCasedWords("unitPrice - qty"));
+			Assert.Equal("Sales - Cost", analyzer.ExpandCamelCasedWords("Sales - Cost"));
 		}
 
 		[Fact]

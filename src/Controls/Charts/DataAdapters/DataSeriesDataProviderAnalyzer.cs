@@ -46,7 +46,7 @@ namespace Infragistics.Controls.Charts.DataAdapters
                     _hasInclusions = false;
                     return;
                 }
-                _hasInclusions = true;
+                _hasInclusions = _includedProperties.Length > 0;
                 foreach (string s in _includedProperties)
                 {
                     if (Matcher.IsPattern(s))
@@ -164,7 +164,7 @@ namespace Infragistics.Controls.Charts.DataAdapters
                 {
                     c = upper;
                 }
-                bool lastRun = longestUpperRun == 0 && chars.Count > 0;
+                bool lastRun = longestUpperRun == 0 && chars.Count > 0 && char.IsLetterOrDigit(chars[chars.Count - 1]);
                 bool lastWasUpperRun = longestUpperRun > 1;
                 if (char.IsUpper(c))
                 {
@@ -235,13 +235,9 @@ namespace Infragistics.Controls.Charts.DataAdapters
 
         public string[] GetAllCollectionProperties()
         {
-            if (GetAllObjectProperties().Length == 0)
-            {
-                return new string[0];
-            }
             IDataSourceLocalDataProvider provider = this.Owner.GetCurrentDataSource();
             List<string> list = new List<string>();
-            string[] names = provider.ActualSchema.PropertyNames;
+            string[] names = this.GetAllObjectProperties();
             for (int i = 0; i < names.Length; ++i)
             {
                 for (int row = 0; row < provider.ActualCount; ++row)

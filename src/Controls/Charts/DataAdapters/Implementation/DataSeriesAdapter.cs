@@ -338,11 +338,12 @@ namespace Infragistics.Controls.Charts.DataAdapters.Implementation
         /// </summary>
         private void ClearCachedProviders()
         {
-            // Setting UpdateNotifier to null stops each cached provider from calling back into
-            // this adapter.
+            // Setting UpdateNotifier and ItemsSource to null stops each cached provider from
+            // calling back into this adapter and from listening to its source.
             foreach(object obj in this._cachedProviders.Keys)
             {
                 this._cachedProviders[obj].UpdateNotifier = null;
+                this._cachedProviders[obj].ItemsSource = null;
             }
             this._cachedProviders.Clear();
         }
