@@ -92,6 +92,42 @@ namespace DataVisualization.Tests
 		}
 
 		[Fact]
+		public void CreateKeepsTheTrianglesAlongTheHull()
+		{
+			var random = new Random(1);
+			for (int set = 0; set < 12; set++)
+				AssertDelaunay(Enumerable.Range(0, 100).Select(i => new Point(random.NextDouble() * 100, random.NextDouble() * 100)).ToArray());
+			AssertDelaunay(new[] { new Point(0, 0), new Point(250, 0.01), new Point(500, 0.004), new Point(750, 0.009), new Point(1000, 0.002) });
+		}
+
+		// Every triangle's circumcircle is empty and the count is 2n - 2 - h, h points on the hull.
+		private static void AssertDelaunay(Point[] points)
+		{
+			var triangles = TriangulationSource.Create(points.Length, i => points[i], i => 0).Triangles;
+			foreach (var t in triangles)
+				Assert.DoesNotContain(points, p =>
+				{
+					Vector a = points[t.V1] - p, b = points[t.V2] - p, c = points[t.V3] - p;
+					double det = a.LengthSquared * Vector.CrossProduct(b, c) - b.LengthSquared * Vector.CrossProduct(a, c) + c.LengthSquared * Vector.CrossProduct(a, b);
+					return det * Vector.CrossProduct(b - a, c - a) > 0;
+				});
+			var sorted = points.OrderBy(p => p.X).ThenBy(p => p.Y).ToList();
+			int hull = 0;
+			foreach (var part in new[] { sorted, Enumerable.Reverse(sorted).ToList() })
+			{
+				var chain = new List<Point>();
+				foreach (var p in part)
+				{
+					while (chain.Count > 1 && Vector.CrossProduct(chain[chain.Count - 1] - chain[chain.Count - 2], p - chain[chain.Count - 2]) <= 0)
+						chain.RemoveAt(chain.Count - 1);
+					chain.Add(p);
+				}
+				hull += chain.Count - 1;
+			}
+			Assert.Equal(2 * points.Length - 2 - hull, triangles.Count);
+		}
+
+		[Fact]
 		public void ItfRoundTripsPointsValuesAndTriangles()
 		{
 			var source = TriangulationSource.Create(Square.Length, i => Square[i], i => i * 1.5f);
