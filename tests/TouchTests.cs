@@ -90,8 +90,31 @@ namespace DataVisualization.Tests
 			context.Now = 11000;
 			context.Delayed[0]();
 			r.ProcessTouches(At());
+			context.Now = 12000;
+			r.ProcessTouches(At(5, 5));
+			context.Now = 13500;
+			context.Delayed[1]();
+			r.ProcessTouches(At());
 
-			Assert.Equal(new[] { "hold", "holdEnd" }, seen);
+			Assert.Equal(new[] { "hold", "holdEnd", "hold", "holdEnd" }, seen);
+		}
+
+		[Fact]
+		public void ManipulationStartsOnceForAPanAndForAPinch()
+		{
+			var context = new ManualContext();
+			var pan = new TouchGestureRecognizer(context);
+			var pinch = new TouchGestureRecognizer(context);
+			int starts = 0;
+			pan.ManipulationStarting += (s, e) => starts++;
+			pinch.ManipulationStarting += (s, e) => starts += 10;
+			for (int i = 0; i < 4; i++)
+			{
+				pan.ProcessTouches(At(i * 100, 0));
+				pinch.ProcessTouches(At(0, 0, 10 + i * 10, 0));
+			}
+
+			Assert.Equal(11, starts);
 		}
 
 		[Fact]

@@ -224,6 +224,7 @@ namespace Infragistics.Controls
 					case TouchGestureState.Hold:
 						newState = TouchGestureState.None;
 						endHold = true;
+						stopHold = true;
 						break;
 
 					default:
@@ -333,8 +334,8 @@ namespace Infragistics.Controls
 
 			CurrentState = newState;
 
-			if ((oldState == TouchGestureState.None && CurrentState == TouchGestureState.Pan) ||
-				CurrentState == TouchGestureState.Zoom)
+			if ((CurrentState == TouchGestureState.Pan || CurrentState == TouchGestureState.Zoom) &&
+				oldState != TouchGestureState.Pan && oldState != TouchGestureState.Zoom)
 			{
 				if (ManipulationStarting != null)
 					ManipulationStarting(this, GetGestureArgs());
