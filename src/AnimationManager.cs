@@ -196,9 +196,14 @@ namespace Infragistics
         void Tick()
         {
             var now = DateTime.Now;
-            List<string> completed = new List<string>();
-            foreach (var state in _currentAnimations.Values)
+            List<AnimationState> completed = new List<AnimationState>();
+            // A callback may add, replace or cancel animations, so the loop walks a copy of the
+            // values and skips a state that is no longer under its key.
+            AnimationState current;
+            foreach (var state in _currentAnimations.Values.ToList())
             {
+                if (!_currentAnimations.TryGetValue(state.Key, out current) || current != state)
+                    continue;
                 bool isCompleting = false;
                 // Elapsed time is clamped to the duration. For example, with Duration 300 and 320
                 // ms elapsed, it becomes 300 and the animation is marked as completing.
@@ -220,21 +225,22 @@ namespace Infragistics
                     state.IsCompleting = isCompleting;
 
                     // from 0 to 1 as a % of the duration for easing
-                    double fraction = (double)elapsedMilliseconds/ (double) state.Duration;
+                    double fraction = state.Duration == 0 ? 1 : (double)elapsedMilliseconds/ (double) state.Duration;
                     // With 150 of 300 ms elapsed the raw fraction is 0.5, and the easing function
                     // maps it, for instance to 0.5 for a linear easing.
                     fraction = state.Easing(fraction);
 
                     state.Tick(fraction, state);
-                    // Keys are collected and removed after the loop, because removing entries from
-                    // the dictionary while enumerating its Values would throw.
+                    // Completed states are removed after the loop, and only while their key still
+                    // holds them, so an animation the callback started under the same key stays.
                     if (isCompleting)
-                        completed.Add(state.Key);
+                        completed.Add(state);
                 }
             }
-            foreach(var key in completed)
+            foreach(var state in completed)
             {
-                _currentAnimations.Remove(key);
+                if (_currentAnimations.TryGetValue(state.Key, out current) && current == state)
+                    _currentAnimations.Remove(state.Key);
             }
             // When the last animation has completed, this tears ticking down; otherwise the next
             // frame is requested with the current id.

@@ -4,6 +4,7 @@
  * output writes all six values. Scaling maps the end point and the radii into the viewport, and
  * point extraction reports only the end point.
  */
+using System.Globalization;
 using System;
 using System.Collections.Generic;
 using System.Windows;
@@ -95,12 +96,12 @@ namespace Infragistics
             // An arc to (10, 0) with radii 5 and 5, small, counter-clockwise and unrotated gives
             // "point: { x: 10, y: 0 }, isLargeArc: false, isCounterClockwise: true, sizeX: 5,
             // sizeY: 5, rotationAngle: 0".
-            return "point: { x: " + Point.X + ", y: " + Point.Y + " }, isLargeArc: "
+            return "point: { x: " + Point.X.ToString(CultureInfo.InvariantCulture) + ", y: " + Point.Y.ToString(CultureInfo.InvariantCulture) + " }, isLargeArc: "
                 + isLargeArc
                 + ", isCounterClockwise: " + isCounterClockwise
-                + ", sizeX: " + this.SizeX
-                + ", sizeY: " + this.SizeY
-                + ", rotationAngle: " + this.RotationAngle;
+                + ", sizeX: " + this.SizeX.ToString(CultureInfo.InvariantCulture)
+                + ", sizeY: " + this.SizeY.ToString(CultureInfo.InvariantCulture)
+                + ", rotationAngle: " + this.RotationAngle.ToString(CultureInfo.InvariantCulture);
         }
 
         /// <summary>

@@ -4,6 +4,7 @@
  * first null entry. Point extraction appends every entry to the figure's list, so control points
  * appear alongside the path's other points.
  */
+using System.Globalization;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -76,7 +77,7 @@ namespace Infragistics
                     sb.Append(", ");
                 }
 
-                sb.Append("{ x: " + Points[i].X + ", y: " + Points[i].Y + "}");
+                sb.Append("{ x: " + Points[i].X.ToString(CultureInfo.InvariantCulture) + ", y: " + Points[i].Y.ToString(CultureInfo.InvariantCulture) + "}");
             }
             sb.AppendLine("]");
 

@@ -3,6 +3,7 @@
  * and point extraction. Point extraction reports only the center, so anything reading the point
  * lists sees an ellipse as a single point, not as its outline.
  */
+using System.Globalization;
 using System;
 using System.Collections.Generic;
 using System.Windows.Shapes;
@@ -51,7 +52,7 @@ namespace Infragistics
         {
             // A center of (5, 5) with radii 2 and 3 yields "centerX: 5, centerY: 5, radiusX: 2,
             // radiusY: 3".
-            return string.Format("centerX: {0}, centerY: {1}, radiusX: {2}, radiusY: {3}", CenterX, CenterY, RadiusX, RadiusY);
+            return string.Format(CultureInfo.InvariantCulture, "centerX: {0}, centerY: {1}, radiusX: {2}, radiusY: {3}", CenterX, CenterY, RadiusX, RadiusY);
         }
 
         /// <summary>

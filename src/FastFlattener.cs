@@ -76,7 +76,8 @@ namespace Infragistics
         public static IList<int> ChunkedFastFlatten(List<int> result, List<double[]> buckets, bool point0, bool useX0AsX1, int b, int e, double E)
         {
             int cA = FlattenerSettings.Instance.ChunkingAmount;
-            if (e-b+1 <= cA)
+            // A chunking amount of zero flattens the whole range as one chunk.
+            if (cA == 0 || e-b+1 <= cA)
                 return FastFlatten(result, buckets, point0, useX0AsX1, b, e, E);
             
             List<int> finalResult = result;

@@ -140,7 +140,7 @@ namespace Infragistics
             // Culture comes from CultureInfoHelper.CultureToUse; no brush is given because the
             // text is only measured and never drawn.
             FormattedText formattedText = new FormattedText(label, CultureInfoHelper.CultureToUse,
-                FlowDirection.RightToLeft, typeFace, fontInfo.FontSize.Value, null);
+                FlowDirection.LeftToRight, typeFace, fontInfo.FontSize.Value, null);
 
             // Only the size carries information; the rectangle is always placed at the origin.
             return new Rect(0, 0, formattedText.Width, formattedText.Height);
@@ -192,7 +192,9 @@ namespace Infragistics
 
             // AdvanceWidths are in em units, so multiplying by the font size gives
             // device-independent pixels; every character below is scaled the same way.
-            double spaceWidth = glyphTypeFace.AdvanceWidths[glyphTypeFace.CharacterToGlyphMap[' ']] * size;
+            // A font with no single glyph typeface, such as a composite font, takes the TextBlock
+            // fallback below at its first character.
+            double spaceWidth = glyphTypeFace != null ? glyphTypeFace.AdvanceWidths[glyphTypeFace.CharacterToGlyphMap[' ']] * size : 0;
 
             // Split the string into words
             string[] words = label.Split(' ');
@@ -214,7 +216,7 @@ namespace Infragistics
 
                     // A single character missing from the font's glyph map abandons the glyph
                     // arithmetic for the whole label, not just for this word.
-                    if (true == glyphTypeFace.CharacterToGlyphMap.ContainsKey(ch))
+                    if (glyphTypeFace != null && true == glyphTypeFace.CharacterToGlyphMap.ContainsKey(ch))
                     {
                         glyphIndex = glyphTypeFace.CharacterToGlyphMap[word[i]];
                         charWidth = glyphTypeFace.AdvanceWidths[glyphIndex] * size;

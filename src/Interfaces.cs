@@ -10,6 +10,7 @@
  */
 using Infragistics.Controls;
 using Infragistics.Controls.Charts;
+using System.Globalization;
 using System.Collections.Generic;
 using System.Linq;
 using System.Runtime.CompilerServices;
@@ -42,8 +43,9 @@ namespace Infragistics
             var sb = new StringBuilder();
 
             sb.AppendLine("{");
-            // A null Text is written as an empty string, so the text key always holds a string.
-            sb.AppendLine("text: \"" + (Text != null ? Text : "") + "\", ");
+            // A null Text is written as an empty string, so the text key always holds a string;
+            // backslashes, quotes and line breaks in the text are escaped.
+            sb.AppendLine("text: \"" + (Text != null ? Text.Replace("\\", "\\\\").Replace("\"", "\\\"").Replace("\r", "\\r").Replace("\n", "\\n") : "") + "\", ");
 
             
             if (this.TextAlignment != null) 
@@ -61,12 +63,12 @@ namespace Infragistics
             // plain colour and the extended brush.
             sb.AppendLine("labelBrush: " + (LabelBrush != null ? LabelBrush.Serialize() : "null") + ", ");
             sb.AppendLine("labelBrushExtended: " + (LabelBrushExtended != null ? LabelBrushExtended.Serialize() : "null") + ", ");
-            sb.AppendLine("angle: " + this.Angle + ", ");
-            sb.AppendLine("marginLeft: " + this.MarginLeft + ", ");
-            sb.AppendLine("marginRight: " + this.MarginRight + ", ");
-            sb.AppendLine("marginTop: " + this.MarginTop + ", ");
-            sb.AppendLine("marginBottom: " + this.MarginBottom + ", ");
-            sb.AppendLine("opacity: " + this.Opacity + ", ");
+            sb.AppendLine("angle: " + this.Angle.ToString(CultureInfo.InvariantCulture) + ", ");
+            sb.AppendLine("marginLeft: " + this.MarginLeft.ToString(CultureInfo.InvariantCulture) + ", ");
+            sb.AppendLine("marginRight: " + this.MarginRight.ToString(CultureInfo.InvariantCulture) + ", ");
+            sb.AppendLine("marginTop: " + this.MarginTop.ToString(CultureInfo.InvariantCulture) + ", ");
+            sb.AppendLine("marginBottom: " + this.MarginBottom.ToString(CultureInfo.InvariantCulture) + ", ");
+            sb.AppendLine("opacity: " + this.Opacity.ToString(CultureInfo.InvariantCulture) + ", ");
             // Booleans are written as lowercase true and false so the text reads as script
             // literals. bool.ToString would give True and False.
             sb.AppendLine("visibility: " + (this.Visibility ? "true" : "false") + ", ");
@@ -112,7 +114,7 @@ namespace Infragistics
 
 
             // fontSize closes the object and is the only key with no trailing comma.
-            sb.AppendLine("fontSize: " + this.FontSize);
+            sb.AppendLine("fontSize: " + this.FontSize.ToString(CultureInfo.InvariantCulture));
             sb.AppendLine("}");
 
             return sb.ToString();
@@ -313,7 +315,7 @@ namespace Infragistics
         {
             // Keys come out in the order top, left, width, height, although the constructor takes
             // left first.
-            return "{ top: " + this.Top + ", left: " + this.Left + ", width: " + this.Width + ", height: " + this.Height + "}";
+            return "{ top: " + this.Top.ToString(CultureInfo.InvariantCulture) + ", left: " + this.Left.ToString(CultureInfo.InvariantCulture) + ", width: " + this.Width.ToString(CultureInfo.InvariantCulture) + ", height: " + this.Height.ToString(CultureInfo.InvariantCulture) + "}";
         }
 
         internal static RectData FromRect(Rect rect)
@@ -378,7 +380,7 @@ namespace Infragistics
         /// <returns></returns>
         public string Serialize()
         {
-            return "{ x: " + this.X + ", y: " + this.Y + "}";
+            return "{ x: " + this.X.ToString(CultureInfo.InvariantCulture) + ", y: " + this.Y.ToString(CultureInfo.InvariantCulture) + "}";
         }
 
         internal static PointData FromPoint(Point p)
@@ -441,7 +443,7 @@ namespace Infragistics
         /// <returns></returns>
         public string Serialize()
         {
-            return "{ width: " + this.Width + ", height: " + this.Height + "}";
+            return "{ width: " + this.Width.ToString(CultureInfo.InvariantCulture) + ", height: " + this.Height.ToString(CultureInfo.InvariantCulture) + "}";
         }
 
         internal static SizeData FromSize(Size p)
@@ -528,7 +530,7 @@ namespace Infragistics
             // Keys are written in the order startX, endX, startY, endY, then the stops in list
             // order. A left-to-right gradient, for example, gives startX: 0, endX: 1, startY: 0,
             // endY: 0, stops: [{...}, {...}].
-            sb.Append("startX: " + this.StartX + ", endX: " + this.EndX + ", startY: " + this.StartY + ", endY: " + this.EndY);
+            sb.Append("startX: " + this.StartX.ToString(CultureInfo.InvariantCulture) + ", endX: " + this.EndX.ToString(CultureInfo.InvariantCulture) + ", startY: " + this.StartY.ToString(CultureInfo.InvariantCulture) + ", endY: " + this.EndY.ToString(CultureInfo.InvariantCulture));
             sb.Append(", stops: [");
             for (var i = 0; i < Stops.Count; i++)
             {
@@ -558,7 +560,7 @@ namespace Infragistics
         public string Serialize()
         {
             return "{ colorValue: " + (this.ColorValue != null ? this.ColorValue.Serialize() : "null" )
-                + ", offset: " + this.Offset + " }";
+                + ", offset: " + this.Offset.ToString(CultureInfo.InvariantCulture) + " }";
         }
     }
 
@@ -612,11 +614,11 @@ namespace Infragistics
             sb.AppendLine("fill: " + (this.Fill != null ? this.Fill.Serialize() : "null") + ", ");
             sb.AppendLine("strokeExtended: " + (this.StrokeExtended != null ? this.StrokeExtended.Serialize() : "null") + ", ");
             sb.AppendLine("fillExtended: " + (this.FillExtended != null ? this.FillExtended.Serialize() : "null") + ", ");
-            sb.AppendLine("strokeThickness: " + this.StrokeThickness + ", ");
+            sb.AppendLine("strokeThickness: " + this.StrokeThickness.ToString(CultureInfo.InvariantCulture) + ", ");
             sb.AppendLine("isVisible: " + (this.IsVisible ? "true" : "false") + ", ");
-            sb.AppendLine("opacity: " + this.Opacity + ", ");
-            sb.AppendLine("canvasLeft: " + this.CanvasLeft + ", ");
-            sb.AppendLine("canvasTop: " + this.CanvasTop + ", ");
+            sb.AppendLine("opacity: " + this.Opacity.ToString(CultureInfo.InvariantCulture) + ", ");
+            sb.AppendLine("canvasLeft: " + this.CanvasLeft.ToString(CultureInfo.InvariantCulture) + ", ");
+            sb.AppendLine("canvasTop: " + this.CanvasTop.ToString(CultureInfo.InvariantCulture) + ", ");
             sb.AppendLine("canvasZIndex: " + this.CanvaZIndex + ", ");
             sb.AppendLine("dashArray: null, ");
             sb.AppendLine("dashCap: " + this.DashCap);
@@ -774,7 +776,7 @@ namespace Infragistics
         /// <returns></returns>
         protected override string SerializeOverride()
         {
-            return "width: " + this.Width + ", height: " + this.Height + ", radiusX: " + this.RadiusX + ", radiusY: " + this.RadiusY;
+            return "width: " + this.Width.ToString(CultureInfo.InvariantCulture) + ", height: " + this.Height.ToString(CultureInfo.InvariantCulture) + ", radiusX: " + this.RadiusX.ToString(CultureInfo.InvariantCulture) + ", radiusY: " + this.RadiusY.ToString(CultureInfo.InvariantCulture);
         }
 
 
@@ -897,7 +899,7 @@ namespace Infragistics
 
         protected override string SerializeOverride()
         {
-            return "x1: " + this.X1 + ", y1: " + this.Y1 + ", x2: " + this.X2 + ", y2: " + this.Y2;
+            return "x1: " + this.X1.ToString(CultureInfo.InvariantCulture) + ", y1: " + this.Y1.ToString(CultureInfo.InvariantCulture) + ", x2: " + this.X2.ToString(CultureInfo.InvariantCulture) + ", y2: " + this.Y2.ToString(CultureInfo.InvariantCulture);
         }
 
         /// <summary>
@@ -975,7 +977,7 @@ namespace Infragistics
                 if (i != 0) { sb.Append(", "); }
                 // Points are written inline in the same { x, y } form that PointData.Serialize
                 // produces.
-                sb.Append("{ x: " + this.Points[i].X + ", y: " + this.Points[i].Y + "}");
+                sb.Append("{ x: " + this.Points[i].X.ToString(CultureInfo.InvariantCulture) + ", y: " + this.Points[i].Y.ToString(CultureInfo.InvariantCulture) + "}");
             }
             sb.AppendLine("]");
 
@@ -1059,7 +1061,7 @@ namespace Infragistics
             for (int i = 0; i < Points.Count; i++)
             {
                 if (i != 0) { sb.Append(", "); }
-                sb.Append("{ x: " + this.Points[i].X + ", y: " + this.Points[i].Y + "}");
+                sb.Append("{ x: " + this.Points[i].X.ToString(CultureInfo.InvariantCulture) + ", y: " + this.Points[i].Y.ToString(CultureInfo.InvariantCulture) + "}");
             }
             sb.AppendLine("]");
 

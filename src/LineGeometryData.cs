@@ -3,6 +3,7 @@
  * geometry data types. It writes the four coordinates as text, rescales them in place into a
  * viewport, and yields a two-point list for point extraction.
  */
+using System.Globalization;
 using System;
 using System.Collections.Generic;
 
@@ -48,8 +49,8 @@ namespace Infragistics
         protected override string SerializeOverride()
         {
             // With ends (0,0) and (10,20) this yields "x1: 0, y1: 0, x2: 10, y2:20", using the
-            // default double-to-string conversion.
-            return string.Format("x1: {0}, y1: {1}, x2: {2}, y2:{3}", X1, Y1, X2, Y2);
+            // invariant culture's double-to-string conversion.
+            return string.Format(CultureInfo.InvariantCulture, "x1: {0}, y1: {1}, x2: {2}, y2:{3}", X1, Y1, X2, Y2);
         }
 
         /// <summary>

@@ -3,6 +3,7 @@
  * LineSegment, writes its point as text, rescales that point into a viewport, and appends it to
  * the figure's point list.
  */
+using System.Globalization;
 using System;
 using System.Collections.Generic;
 using System.Windows.Media;
@@ -55,7 +56,7 @@ namespace Infragistics
         /// </summary>
         protected override string SerializeOverride()
         {
-            return "point: { x: " + Point.X + ", y: " + Point.Y + "}";
+            return "point: { x: " + Point.X.ToString(CultureInfo.InvariantCulture) + ", y: " + Point.Y.ToString(CultureInfo.InvariantCulture) + "}";
         }
 
         /// <summary>

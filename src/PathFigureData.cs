@@ -5,6 +5,7 @@
  * extraction the figure opens one list and every segment appends to it, so a figure's points stay
  * together.
  */
+using System.Globalization;
 using System.Collections.Generic;
 using System.Linq;
 using System.Text;
@@ -39,7 +40,7 @@ namespace Infragistics
 				var seg = fig.Segments[i];
                 SegmentData segData = null;
                 // Each known WPF segment kind maps to its data type. Any other kind leaves segData
-                // null, and that null is still added to Segments.
+                // null and is not added to Segments.
                 if (seg is LineSegment)
                 {
                     segData = new LineSegmentData((LineSegment)seg);
@@ -61,7 +62,8 @@ namespace Infragistics
                     segData = new BezierSegmentData((BezierSegment)seg);
                 }
 
-                Segments.Add(segData);
+                if (segData != null)
+                    Segments.Add(segData);
 			}
 		}
 
@@ -87,7 +89,7 @@ namespace Infragistics
             // it is still written.
             if (StartPoint != null)
             {
-                sb.AppendLine("startPoint: { x: " + StartPoint.X + ", y: " + StartPoint.Y + "}, ");
+                sb.AppendLine("startPoint: { x: " + StartPoint.X.ToString(CultureInfo.InvariantCulture) + ", y: " + StartPoint.Y.ToString(CultureInfo.InvariantCulture) + "}, ");
             }
 
             //bound to an array of segments, and we need to separate them by commas

@@ -3,6 +3,7 @@
  * PolyBezierSegment. Text output writes the list as a points array. Scaling replaces each point by
  * index, and point extraction appends all of them, control points included, to the figure's list.
  */
+using System.Globalization;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -70,7 +71,7 @@ namespace Infragistics
                     sb.Append(", ");
                 }
 
-                sb.Append("{ x: " + Points[i].X + ", y: " + Points[i].Y + "}");
+                sb.Append("{ x: " + Points[i].X.ToString(CultureInfo.InvariantCulture) + ", y: " + Points[i].Y.ToString(CultureInfo.InvariantCulture) + "}");
             }
             sb.AppendLine("]");
 

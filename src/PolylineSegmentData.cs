@@ -4,6 +4,7 @@
  * Scaling replaces each point by index, and point extraction appends copies of all of them, in
  * order, to the figure's list.
  */
+using System.Globalization;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -72,7 +73,7 @@ namespace Infragistics
                     sb.Append(", ");
                 }
 
-                sb.Append("{ x: " + Points[i].X + ", y: " + Points[i].Y + "}");
+                sb.Append("{ x: " + Points[i].X.ToString(CultureInfo.InvariantCulture) + ", y: " + Points[i].Y.ToString(CultureInfo.InvariantCulture) + "}");
             }
             sb.AppendLine("]");
 

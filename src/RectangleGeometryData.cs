@@ -3,6 +3,7 @@
  * viewport scaling and corner extraction. Both scaling and extraction treat X and Y as one corner,
  * with Width and Height extending from it.
  */
+using System.Globalization;
 using System;
 using System.Collections.Generic;
 
@@ -48,7 +49,7 @@ namespace Infragistics
         protected override string SerializeOverride()
         {
             // A rectangle at (10, 20) sized 30 by 40 yields "x: 10, y: 20, width: 30, height: 40".
-            return string.Format("x: {0}, y: {1}, width: {2}, height: {3}", X, Y, Width, Height);
+            return string.Format(CultureInfo.InvariantCulture, "x: {0}, y: {1}, width: {2}, height: {3}", X, Y, Width, Height);
         }
 
         /// <summary>

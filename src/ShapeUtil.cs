@@ -197,6 +197,8 @@ namespace Infragistics
             newShape.VerticalAlignment = shape.VerticalAlignment;
             newShape.Visibility = shape.Visibility;
             newShape.Margin = shape.Margin;
+            newShape.Width = shape.Width;
+            newShape.Height = shape.Height;
 
             newShape.Stretch = shape.Stretch;
             newShape.RenderTransform = TransformUtil.Duplicate(shape.RenderTransform);

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Threading.Tasks;
 using System.Windows;
 using System.Windows.Media;
 using Infragistics;
@@ -37,6 +38,10 @@ namespace DataVisualization.Tests
 				Assert.Equal(0, chunked.First());
 				Assert.Equal(39, chunked.Last());
 				Assert.Subset(new HashSet<int>(chunked), new HashSet<int>(whole));
+				FlattenerSettings.Instance.ChunkingAmount = 0;
+				var task = Task.Run(() => FastFlattener.ChunkedFastFlatten(buckets.Count, buckets, true, false, 0.1));
+				Assert.True(task.Wait(5000));
+				Assert.Equal(whole, task.Result);
 			}
 			finally
 			{

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using System.Threading;
 using System.Windows;
@@ -28,14 +29,27 @@ namespace DataVisualization.Tests
 		[Fact]
 		public void ShapesSerializeWithAppearanceTagsAndGeometry()
 		{
-			var list = new PrimitiveVisualDataList { Path(), new RectangleVisualData { Width = 5, Height = 6 } };
-			string text = list.Serialize();
+			var list = new PrimitiveVisualDataList { Path(), new RectangleVisualData { Width = 5.5, Height = 6 } };
+			var culture = Thread.CurrentThread.CurrentCulture;
+			Thread.CurrentThread.CurrentCulture = new CultureInfo("de-DE");
+			string text, arc;
+			try
+			{
+				text = list.Serialize();
+				arc = new ArcSegmentData { Point = new PointData(1.5, 2), SizeX = 0.25 }.Serialize();
+			}
+			finally
+			{
+				Thread.CurrentThread.CurrentCulture = culture;
+			}
 
 			Assert.StartsWith("{ items: [", text);
 			Assert.Contains("tags: [\n\"series\"],", text.Replace("\r", ""));
 			Assert.Contains("{ a: 255, r: 1, g: 2, b: 3}", text);
 			Assert.Contains("type: \"Path\"", text);
-			Assert.Contains("width: 5, height: 6", text);
+			Assert.Contains("width: 5.5, height: 6", text);
+			Assert.Contains("point: { x: 1.5, y: 2 }", arc);
+			Assert.Contains("sizeX: 0.25,", arc);
 			Assert.Single(list.ContainingTag("series"));
 		}
 
@@ -61,10 +75,10 @@ namespace DataVisualization.Tests
 		[Fact]
 		public void LabelsSerializeAsAList()
 		{
-			var labels = new LabelAppearanceDataList { new LabelAppearanceData { Text = "North", FontSize = 12 } };
+			var labels = new LabelAppearanceDataList { new LabelAppearanceData { Text = "North \"A\"\n1", FontSize = 12 } };
 			string text = labels.Serialize();
 
-			Assert.Contains("North", text);
+			Assert.Contains("text: \"North \\\"A\\\"\\n1\", ", text);
 			Assert.Contains("12", text);
 		}
 
@@ -102,6 +116,15 @@ namespace DataVisualization.Tests
 			manager.Clear();
 			Assert.True(ticks.TornDown);
 			Assert.Equal(3, seen.Count);
+
+			// A callback that chains a new animation under its own key as it completes.
+			manager.AddAnimation("d", null, 1, (f, s) => manager.AddAnimation("d", null, 1, (g, t) => seen.Add(g), g => g), f => f);
+			Thread.Sleep(20);
+			ticks.Callback();
+			Thread.Sleep(20);
+			ticks.Callback();
+			Assert.Equal(new[] { 2.0, 10, 11, 1 }, seen);
+			Assert.True(ticks.TornDown);
 		}
 
 		[Fact]
