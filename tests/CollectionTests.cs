@@ -27,6 +27,20 @@ namespace DataVisualization.Tests
 		}
 
 		[Fact]
+		public void SyncableCollectionsOfTwoTypesKeepMatchingItems()
+		{
+			var numbers = new SyncableObservableCollection<int, string> { 1, 2 };
+			numbers.Compare = (n, s) => n.ToString() == s;
+			numbers.CreateTo = n => n.ToString();
+			numbers.CreateFrom = int.Parse;
+			var first = new string('1', 1);
+			var text = new SyncableObservableCollection<string> { first, "2" };
+			numbers.SyncTarget = text;
+			Assert.Equal(new[] { "1", "2" }, text);
+			Assert.Same(first, text[0]);
+		}
+
+		[Fact]
 		public void SyncableCollectionsShareMoves()
 		{
 			var a = new SyncableObservableCollection<string> { "w", "x", "y", "z" };

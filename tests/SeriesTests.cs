@@ -224,6 +224,22 @@ namespace DataVisualization.Tests
 		}
 
 		[Fact]
+		public void SeriesListFollowsTheInnerCollectionThroughAReset()
+		{
+			var inner = new Infragistics.Controls.Charts.DataAdapters.Implementation.DataSeriesCollection();
+			var list = new DataSeriesCollection(inner);
+			var a = new DataSeries();
+			var b = new DataSeries();
+			inner.Add(a);
+			inner.Add(b);
+			inner.Move(0, 1);
+			Assert.Equal(new[] { b, a }, list);
+			inner.Clear();
+			inner.Add(a);
+			Assert.Equal(new[] { a }, list);
+		}
+
+		[Fact]
 		public void HintsCompareByIntentAndPath()
 		{
 			var series = new DataSeries();

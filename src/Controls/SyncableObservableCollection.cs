@@ -181,7 +181,7 @@ namespace Infragistics.Controls
                 {
                     removeList.Add(i);
                 }
-                else if (list[i].Equals(union[lastUnionElementInListInd]))
+                else if (Compare(union[lastUnionElementInListInd], list[i]))
                 {
                     lastUnionElementInListInd++;
                 }

@@ -457,10 +457,15 @@ namespace Infragistics.Controls.Charts.DataAdapters
 						}
 					}
 					break;
-				// Move and Reset notifications leave this list unchanged.
+				// A move is replayed by the same indexes, and a reset refills this list from the
+				// inner collection.
 				case NotifyCollectionChangedAction.Move:
+					this.Move(e.OldStartingIndex, e.NewStartingIndex);
 					break;
 				case NotifyCollectionChangedAction.Reset:
+					this.Clear();
+					foreach (DataSeries series in Inner)
+						this.Add(series);
 					break;
 			}
 

@@ -31,6 +31,11 @@ namespace Infragistics.Controls.Charts.DataAdapters
             return true;
         }
 
+        public override int GetHashCode()
+        {
+            return (this.Path == null ? 0 : this.Path.GetHashCode()) ^ (int)this.Intent;
+        }
+
         public override string ToString()
         {
             return this.Intent + " Path = '" + this.Path + "'";
