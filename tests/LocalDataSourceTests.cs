@@ -2,6 +2,7 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
+using System.Collections.Specialized;
 using System.ComponentModel;
 using System.Data;
 using System.Linq;
@@ -247,6 +248,19 @@ namespace DataVisualization.Tests
 		}
 
 		[Fact]
+		public void RemovingAWholeGroupLeavesTheLaterSectionsFindable()
+		{
+			var items = ThreeGroups();
+			var source = Grouped(items, s => s.ShouldEmitSectionFooters = true);
+			var recorder = new Recorder();
+			source.UpdateNotifier = recorder;
+			foreach (int id in new[] { 1, 4, 5 })
+				items.Remove(items.First(r => r.Id == id));
+			Assert.Equal(new[] { "SectionHeader", "2", "3", "SectionFooter" }, Shape(source));
+			Assert.Equal(new[] { "remove 5", "remove 5", "remove 4", "remove 4", "remove 5", "remove 4", "remove 4" }, recorder.Log);
+		}
+
+		[Fact]
 		public void PinsAndUnpinsRowsByKey()
 		{
 			var source = Local(Rows(), s =>
@@ -291,6 +305,27 @@ namespace DataVisualization.Tests
 			items.Clear();
 			Assert.Equal(new[] { "clear" }, recorder.Log);
 			Assert.Equal(0, sorted.ActualCount);
+		}
+
+		// An observable source that is no list.
+		private class Feed : IEnumerable, INotifyCollectionChanged
+		{
+			public readonly List<Row> Items = Rows().ToList();
+			public event NotifyCollectionChangedEventHandler CollectionChanged;
+			public IEnumerator GetEnumerator() { return Items.GetEnumerator(); }
+			public void Reset() { CollectionChanged(this, new NotifyCollectionChangedEventArgs(NotifyCollectionChangedAction.Reset)); }
+		}
+
+		[Fact]
+		public void AResetOfAnObservableSourceThatIsNoListRereadsIt()
+		{
+			var feed = new Feed();
+			var source = Local(feed);
+			feed.Items.RemoveAt(0);
+			feed.Reset();
+			((ManualExecutionContext)source.ExecutionContext).Run();
+			Assert.Equal(3, source.ActualCount);
+			Assert.Equal(2, source.GetItemPropertyAtIndex(0, "Id"));
 		}
 
 		[Fact]

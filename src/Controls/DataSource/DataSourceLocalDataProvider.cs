@@ -595,7 +595,12 @@ namespace Infragistics.Controls.DataSource
         public void NotifyClearItems()
         {
             if (this.MustSyncListWithChanges)
+            {
+                // a reset may leave items in the source, so the copy is read again
                 _list.Clear();
+                foreach (object item in this.ItemsSource)
+                    _list.Add(item);
+            }
 
             if (UpdateNotifier != null)
                 UpdateNotifier.NotifyClearItems();

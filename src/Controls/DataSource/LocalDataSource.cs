@@ -52,6 +52,9 @@ namespace Infragistics.Controls.DataSource
         private void OnCreateLocalDataSource()
         {
             Implementation.ExternalLocalDataSource = this;
+            // The engine's lookup support is fixed, so it is copied once.
+            SetValue(IsItemIndexLookupSupportedProperty, Implementation.IsItemIndexLookupSupported);
+            SetValue(IsKeyIndexLookupSupportedProperty, Implementation.IsKeyIndexLookupSupported);
         }
 
         #endregion // Constructor

@@ -51,6 +51,9 @@ namespace Infragistics.Controls.DataSource
         private void OnCreateVirtualDataSource()
         {
             Implementation.ExternalVirtualDataSource = this;
+            // The engine's lookup support is fixed, so it is copied once.
+            SetValue(IsItemIndexLookupSupportedProperty, Implementation.IsItemIndexLookupSupported);
+            SetValue(IsKeyIndexLookupSupportedProperty, Implementation.IsKeyIndexLookupSupported);
         }
 
         #endregion // Constructor

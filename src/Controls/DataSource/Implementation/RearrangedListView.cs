@@ -947,8 +947,9 @@ namespace Infragistics.Controls.DataSource.Implementation
                     }
                     if (ShouldEmitSectionFooters)
                     {
-                        currentFooter = _view[section.SectionEndIndex];
-                        _view.RemoveAt(section.SectionEndIndex);
+                        // a removed header has moved the footer up by one
+                        currentFooter = _view[section.SectionEndIndex - headerAndFooterDisplacement];
+                        _view.RemoveAt(section.SectionEndIndex - headerAndFooterDisplacement);
                         headerAndFooterDisplacement += 1;
                     }
                     _sectionMap.RemoveSection(section.SectionIndex);
@@ -962,7 +963,7 @@ namespace Infragistics.Controls.DataSource.Implementation
                         }
                         if (currentFooter != null)
                         {
-                            UpdateNotifier.NotifyRemoveItem(section.SectionEndIndex, currentFooter);
+                            UpdateNotifier.NotifyRemoveItem(section.SectionEndIndex - (currentHeader != null ? 1 : 0), currentFooter);
                         }
                     }
                 }
@@ -1133,7 +1134,8 @@ namespace Infragistics.Controls.DataSource.Implementation
 				if (originalValue == null && oldItem == null)
 				{
                     View.RemoveAt(index);
-                    _updateNotifier.NotifyRemoveItem(index, oldItem); //controls syncing going on.
+                    if (_updateNotifier != null)
+                        _updateNotifier.NotifyRemoveItem(index, oldItem); //controls syncing going on.
                     UpdateSectionsOnRemoval(index, oldItem);
 
                     return;
@@ -1148,7 +1150,8 @@ namespace Infragistics.Controls.DataSource.Implementation
 					if (originalValue.Equals(oldItem))
 					{
 						View.RemoveAt(index);
-						_updateNotifier.NotifyRemoveItem(index, oldItem); //controls syncing going on.
+						if (_updateNotifier != null)
+							_updateNotifier.NotifyRemoveItem(index, oldItem); //controls syncing going on.
                         UpdateSectionsOnRemoval(index, oldItem);
                         return;
     				}
@@ -1164,14 +1167,17 @@ namespace Infragistics.Controls.DataSource.Implementation
 					if (loopItem == null && oldItem == null)
 					{
 						_view.RemoveAt(i);
-						
+						if (_updateNotifier != null)
+							_updateNotifier.NotifyRemoveItem(i, oldItem);
+						UpdateSectionsOnRemoval(i, oldItem);
 						return;
 					}
 					else if (loopItem != null && loopItem.Equals(oldItem))
 					{
 
 						_view.RemoveAt(i);
-						_updateNotifier.NotifyRemoveItem(i, oldItem); //controls syncing going on.
+						if (_updateNotifier != null)
+							_updateNotifier.NotifyRemoveItem(i, oldItem); //controls syncing going on.
                         UpdateSectionsOnRemoval(i, oldItem);
 
                         return;

@@ -293,6 +293,9 @@ namespace Infragistics.Controls.DataSource.Implementation
         public void RemoveSection(int sectionIndex)
         {
             this._sectionInformation.RemoveAt(sectionIndex);
+            // the lookup caches may hold the removed section, so they start over
+            this._getSectionSearchData.LastFoundSection = null;
+            this._getSectionFromReadIndexSearchData.LastFoundSection = null;
         }
 
         /// <summary>
