@@ -1,5 +1,8 @@
 using System;
+using System.Globalization;
 using System.Linq;
+using System.Threading;
+using System.Xml;
 using Infragistics.Controls.DataSource;
 using Xunit;
 
@@ -93,7 +96,37 @@ namespace DataVisualization.Tests
 			Assert.StartsWith("isof(When, ", ToOData(value.IsOf("Edm.Int32")));
 			Assert.StartsWith("cast(When, ", ToOData(value.Cast("Edm.Int32")));
 			Assert.Equal("Price add 1 le 2.5 or not endswith(Name, 'z')", ToOData(
-				FilterExpression.Property("Price").Add(1).IsLessThanOrEqualTo(2.5).Or(FilterExpression.Property("Name").EndsWith("z").Not())).Replace("\r", "").Replace("\n", ""));
+				FilterExpression.Property("Price").Add(1).IsLessThanOrEqualTo(2.5).Or(FilterExpression.Property("Name").EndsWith("z").Not())));
+		}
+
+		[Fact]
+		public void LiteralsKeepTheirODataFormInAnyCulture()
+		{
+			var emitter = new DefaultODataLiteralEmitter();
+			var culture = Thread.CurrentThread.CurrentCulture;
+			Thread.CurrentThread.CurrentCulture = new CultureInfo("fi-FI");
+			try
+			{
+				Assert.Equal("Price le 2.5", ToOData(FilterExpression.Property("Price").IsLessThanOrEqualTo(2.5)));
+				Assert.Equal("datetime'2020-01-02T03:04:05'", emitter.EmitLiteral(new DateTime(2020, 1, 2, 3, 4, 5, DateTimeKind.Utc), false));
+			}
+			finally
+			{
+				Thread.CurrentThread.CurrentCulture = culture;
+			}
+			Assert.Equal("duration'PT0S'", emitter.EmitLiteral(TimeSpan.Zero, false));
+			Assert.Equal("duration'P1D'", emitter.EmitLiteral(TimeSpan.FromDays(1), false));
+			Assert.Equal("duration'-PT2H0M5S'", emitter.EmitLiteral(-new TimeSpan(2, 0, 5), false));
+		}
+
+		[Fact]
+		public void MetadataTypesMapToTheirClrTypes()
+		{
+			var document = new XmlDocument();
+			document.LoadXml("<s><EntityType Name='Reading'><Property Name='Level' Type='Edm.Single'/></EntityType></s>");
+			var schema = new Schema("Ns", document.GetElementsByTagName("EntityType"), document.GetElementsByTagName("EntitySet"));
+			var properties = schema.Entities["Reading"].Properties;
+			Assert.Equal(typeof(float), properties["Level"].Type);
 		}
 	}
 }

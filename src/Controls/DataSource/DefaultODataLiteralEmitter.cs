@@ -2,9 +2,10 @@
  * Turns one CLR value into the text of an OData literal. EmitLiteral checks the runtime type in a
  * fixed order. Durations and date values go to private helpers that build prefixed, quoted forms.
  * Strings are quoted with embedded apostrophes doubled, unless the caller asks for raw text, and
- * every other value is written with ToString.
+ * every other value is written with ToString under the invariant culture.
  */
 using System;
+using System.Globalization;
 using System.Linq;
 using System.Text;
 using Infragistics.Controls.DataSource;
@@ -60,9 +61,9 @@ namespace Infragistics.Controls.DataSource
 				}
 				return result;
 			}
-			// Numbers, Guids and every other unmatched type fall back to ToString, with no quoting
-			// or prefix.
-			return value.ToString();
+			// Numbers, Guids and every other unmatched type fall back to ToString under the
+			// invariant culture, with no quoting or prefix.
+			return Convert.ToString(value, CultureInfo.InvariantCulture);
 		}
 
 		private string EmitTimespan(TimeSpan value)
@@ -88,21 +89,24 @@ namespace Infragistics.Controls.DataSource
 				sb.Append(value.Days.ToString());
 				sb.Append("D");
 			}
-			sb.Append("T");
+			if (value.Days == 0 || value.Hours > 0 || value.Minutes > 0 || value.Seconds > 0 || value.Milliseconds > 0)
+			{
+				sb.Append("T");
+			}
 			if (value.Hours > 0)
 			{
 				sb.Append(value.Hours);
 				sb.Append("H");
 			}
 			// Minutes are written whenever hours were, so 2 hours 5 seconds gives
-			// duration'PT2H0M5S'. A zero span gives duration'PT', and 1 day 250 ms gives
-			// duration'P1DT0.250S'.
+			// duration'PT2H0M5S'. A zero span gives duration'PT0S', 1 day gives duration'P1D',
+			// and 1 day 250 ms gives duration'P1DT0.250S'.
 			if (value.Minutes > 0 || value.Hours > 0)
 			{
 				sb.Append(value.Minutes);
 				sb.Append("M");
 			}
-			if (value.Seconds > 0 || value.Milliseconds > 0 || value.Hours > 0 || value.Minutes > 0)
+			if (value.Seconds > 0 || value.Milliseconds > 0 || value.Hours > 0 || value.Minutes > 0 || value.Days == 0)
 			{
 				sb.Append(value.Seconds);
 				if (value.Milliseconds > 0)
@@ -122,7 +126,7 @@ namespace Infragistics.Controls.DataSource
 			// Converting to UTC first is what makes the fixed Z suffix correct, and the s format
 			// stops at whole seconds, so any fraction is dropped.
 			value = value.ToUniversalTime();
-			return string.Format("datetime'{0}Z'", value.ToString("s"));
+			return string.Format("datetime'{0}Z'", value.ToString("s", CultureInfo.InvariantCulture));
 		}
 
 		private string EmitDateTime(DateTime value)
@@ -138,15 +142,15 @@ namespace Infragistics.Controls.DataSource
 			// fraction, and otherwise all seven fractional digits are written.
 			if (value.Second == 0 && value.Millisecond == 0)
 			{
-				format = value.ToString("yyyy-MM-ddTHH:mm");
+				format = value.ToString("yyyy-MM-ddTHH:mm", CultureInfo.InvariantCulture);
 			}
 			else if (value.Millisecond == 0)
 			{
-				format = value.ToString("yyyy-MM-ddTHH:mm:ss");
+				format = value.ToString("yyyy-MM-ddTHH:mm:ss", CultureInfo.InvariantCulture);
 			}
 			else
 			{
-				format = value.ToString("yyyy-MM-ddTHH:mm:ss.fffffff");
+				format = value.ToString("yyyy-MM-ddTHH:mm:ss.fffffff", CultureInfo.InvariantCulture);
 			}
 			return "datetime'" + format + "'";
 		}

@@ -173,9 +173,9 @@ namespace Infragistics.Controls.DataSource
 				}
 				else
 				{
-					// Not writes the keyword, a space and a line break before its operand, so a
-					// Grouping operand gives not, a new line, then (Price gt 10).
-					_sb.AppendLine(binaryOperatorString + " ");
+					// Not writes the keyword and a space before its operand, so a Grouping operand
+					// gives not (Price gt 10).
+					_sb.Append(binaryOperatorString + " ");
 				}
 
 				// There will only be one sub expression in this 

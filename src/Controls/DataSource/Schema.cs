@@ -242,9 +242,9 @@ namespace Infragistics.Controls.DataSource
         #region Methods
         
         /// <summary>
-        /// Matching is exact and case-sensitive. Edm.Binary maps to Object, Edm.Float to Single and
-        /// Edm.Time to DateTime, and any unlisted or differently cased name, such as edm.int32,
-        /// falls back to String.
+        /// Matching is exact and case-sensitive. Edm.Binary maps to Object, Edm.Single and Edm.Float
+        /// to Single and Edm.Time, a duration, to TimeSpan, and any unlisted or differently cased
+        /// name, such as edm.int32, falls back to String.
         /// </summary>
         private Type GetTypeFromSchemaType(string schemaType)
         {
@@ -264,6 +264,7 @@ namespace Infragistics.Controls.DataSource
                     return typeof(Decimal);
                 case "Edm.Double":
                     return typeof(Double);
+                case "Edm.Single":
                 case "Edm.Float":
                     return typeof(Single);
                 case "Edm.Guid":
@@ -279,7 +280,7 @@ namespace Infragistics.Controls.DataSource
                 case "Edm.String":
                     return typeof(String);
                 case "Edm.Time":
-                    return typeof(DateTime);
+                    return typeof(TimeSpan);
                 default:
                     return typeof(String);
             }
