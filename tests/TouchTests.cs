@@ -41,17 +41,22 @@ namespace DataVisualization.Tests
 			return seen;
 		}
 
+		private static void Fling(ManualContext context, TouchGestureRecognizer r)
+		{
+			context.Now = 10000; r.ProcessTouches(At(0, 0));
+			context.Now = 10100; r.ProcessTouches(At(100, 0));
+			context.Now = 10200; r.ProcessTouches(At(200, 0));
+			context.Now = 10300; r.ProcessTouches(At(300, 0));
+			r.ProcessTouches(At());
+		}
+
 		[Fact]
 		public void PanFlingsAndTheNextGestureHasItsOwnVelocity()
 		{
 			var context = new ManualContext();
 			var r = new TouchGestureRecognizer(context);
 			var seen = Record(r);
-			r.ProcessTouches(At(0, 0));
-			context.Now = 10100; r.ProcessTouches(At(100, 0));
-			context.Now = 10200; r.ProcessTouches(At(200, 0));
-			context.Now = 10300; r.ProcessTouches(At(300, 0));
-			r.ProcessTouches(At());
+			Fling(context, r);
 			Assert.Equal(new[] { "pan", "fling 1000" }, seen);
 			Assert.Equal(TouchGestureState.Flinging, r.CurrentState);
 
@@ -61,7 +66,14 @@ namespace DataVisualization.Tests
 			r.ZoomStarting += (s, e) => velocity = e.VelocityX;
 			context.Now = 10500; r.ProcessTouches(At(20, 10, 60, 10));
 			Assert.NotEqual(1000, velocity);
-			Assert.Contains("zoom", seen);
+			Assert.Equal(new[] { "pan", "fling 1000", "panEnd", "zoom" }, seen);
+
+			// Two fingers that land on a fling end its pan too.
+			var pinch = new TouchGestureRecognizer(context);
+			var pinched = Record(pinch);
+			Fling(context, pinch);
+			pinch.ProcessTouches(At(0, 0, 50, 0));
+			Assert.Equal(new[] { "pan", "fling 1000", "panEnd", "zoom" }, pinched);
 		}
 
 		[Fact]
@@ -97,6 +109,22 @@ namespace DataVisualization.Tests
 			r.ProcessTouches(At());
 
 			Assert.Equal(new[] { "hold", "holdEnd", "hold", "holdEnd" }, seen);
+		}
+
+		[Fact]
+		public void AHoldRightAfterATapStartsOnce()
+		{
+			var context = new ManualContext();
+			var r = new TouchGestureRecognizer(context);
+			var seen = Record(r);
+			r.ProcessTouches(At(5, 5));
+			context.Now = 10100; r.ProcessTouches(At());
+			context.Now = 10200; r.ProcessTouches(At(5, 5));
+			context.Now = 11000; context.Delayed[0]();
+			context.Now = 11300; context.Delayed[1]();
+			context.Delayed[2]();
+
+			Assert.Equal(new[] { "hold" }, seen);
 		}
 
 		[Fact]

@@ -147,7 +147,7 @@ namespace Infragistics.Controls
 					case TouchGestureState.Flinging:
 						newState = TouchGestureState.PendingPan;
 						startPending = true;
-						startPan = true;
+						cancelFling = true;
 						break;
 
 					default:
@@ -234,7 +234,8 @@ namespace Infragistics.Controls
 
 			if (cancelFling)
 			{
-				if (startPan)
+				// The interrupted fling ends the pan it carried on.
+				if (oldState == TouchGestureState.Flinging)
 				{
 					if (PanEnding != null)
 						PanEnding(this, GetGestureArgs());
@@ -449,7 +450,8 @@ namespace Infragistics.Controls
 
 		private void CheckHold()
 		{
-			if (!_holding)
+			// A check left over from an earlier touch finds the hold already started.
+			if (!_holding || CurrentState == TouchGestureState.Hold)
 				return;
 
 			long time = GetCurrentTime();

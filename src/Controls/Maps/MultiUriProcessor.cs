@@ -1,9 +1,9 @@
 /*
  * Loads binary readers for a set of URIs and reports them together once all are done. Each URI
  * gets its own UriProcessor, whose callback stores the reader in one shared dictionary keyed by
- * URI and tells a ProgressMonitor whether that URI succeeded. The monitor keeps one flag per URI
- * and raises Completed when every flag is true, which then raises GetBinaryReadersCompleted with
- * the whole dictionary.
+ * URI and tells a ProgressMonitor that the URI is done. The monitor keeps one flag per URI and
+ * raises Completed when every flag is true, which then raises GetBinaryReadersCompleted with the
+ * whole dictionary and the first error reported.
  */
 using System;
 using System.Collections;
@@ -41,14 +41,15 @@ namespace Infragistics.Controls.Maps
         {
             Dictionary<Uri, BinaryReader> readers = new Dictionary<Uri, BinaryReader>(this.Uris.Count);
             ProgressMonitor monitor = new ProgressMonitor(this.Uris);
+            Exception error = null;
             // Subscribed before any processor starts because a processor can report synchronously
             // inside GetBinaryReaderAsync, and the monitor could otherwise complete with no one
             // listening.
             monitor.Completed += (sender, e) =>
             {               
-                // Error is always null and cancelled always false here; the outcome for each URI
-                // is only visible through the readers in the dictionary.
-                this.OnGetBinaryReadersCompleted(new GetBinaryReadersCompletedEventArgs(readers, null, false, null));                
+                // Cancelled is always false here; a failed URI has a null reader in the dictionary,
+                // and the first failure is the error.
+                this.OnGetBinaryReadersCompleted(new GetBinaryReadersCompletedEventArgs(readers, error, false, null));                
             };
 
             foreach (Uri uri in this.Uris)
@@ -59,9 +60,13 @@ namespace Infragistics.Controls.Maps
                     // Add throws on a repeated URI, just as the ProgressMonitor constructor does
                     // for a duplicate part.
                     readers.Add(processor.Uri, e.Result);                    
-                    // A URI counts as done only when its processor reported no error, so a failed
-                    // URI leaves its flag false.
-                    monitor.RegisterComplete(processor.Uri, e.Error == null);
+                    // A URI counts as done once its processor reported, failed or not, so a failure
+                    // cannot hold up completion.
+                    if (error == null)
+                    {
+                        error = e.Error;
+                    }
+                    monitor.RegisterComplete(processor.Uri, true);
                 };
                 processor.GetBinaryReaderAsync();
             }

@@ -125,6 +125,20 @@ namespace Infragistics.Controls.Maps
             MultiUriProcessor processor = new MultiUriProcessor(new[] { ShapefileSource, DatabaseSource });
             processor.GetBinaryReadersCompleted += (sender, e) =>
             {
+                if (e.Error != null)
+                {
+                    // A source that failed to load ends the import with its error.
+                    foreach (BinaryReader reader in e.Result.Values)
+                    {
+                        if (reader != null)
+                        {
+                            reader.Close();
+                        }
+                    }
+                    OnImportCompleted(new AsyncCompletedEventArgs(e.Error, false, null));
+                    return;
+                }
+                Exception error = null;
                 BinaryReader shpReader = null;
                 BinaryReader dbfReader = null;
                 var uris = e.Result.Keys;
@@ -156,7 +170,16 @@ namespace Infragistics.Controls.Maps
                         seekableStreamCopy.Seek(0, SeekOrigin.Begin);
                         shpReader = new BinaryReader(seekableStreamCopy);
                     }
-                    ParseShapes(shpReader, dbfReader);
+                    try
+                    {
+                        ParseShapes(shpReader, dbfReader);
+                    }
+                    catch (Exception ex)
+                    {
+                        // A malformed file still closes the readers and ends the import, with
+                        // its error.
+                        error = ex;
+                    }
                     if (!shpReader.BaseStream.CanSeek)
                     {
                         shpReader.Close();
@@ -168,7 +191,7 @@ namespace Infragistics.Controls.Maps
                     dbfReader.Close();
                     dbfReader.Dispose();
                 }
-                OnImportCompleted(new AsyncCompletedEventArgs(null, false, null));
+                OnImportCompleted(new AsyncCompletedEventArgs(error, false, null));
             };
 
             processor.GetBinaryReadersAsync();

@@ -50,6 +50,12 @@ namespace Infragistics.Controls.Maps
             set
             {
                 var i = KeysInternal.IndexOf(key);
+                if (i < 0)
+                {
+                    // a new key is added, as a dictionary would
+                    Add(key, value);
+                    return;
+                }
                 if (Values[i] != value)
                 {
                     var item = Values[i];

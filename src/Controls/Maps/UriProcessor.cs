@@ -61,9 +61,9 @@ namespace Infragistics.Controls.Maps
                 // and try the other ways next...
             } 
 
-            // The host text decides between reading the site-of-origin stream and starting a web
-            // download.
-            if (this.Uri.Host.Contains("siteoforigin:"))
+            // A relative URI, or one whose host text names the site of origin, reads the
+            // site-of-origin stream; any other starts a web download.
+            if (!this.Uri.IsAbsoluteUri || this.Uri.Host.Contains("siteoforigin:"))
             {
                 try
                 {
