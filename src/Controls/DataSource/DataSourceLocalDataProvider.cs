@@ -55,10 +55,10 @@ namespace Infragistics.Controls.DataSource
             set { SetValue(ItemsSourceProperty, value); }
         }
 
-        public static readonly DependencyProperty ItemsSourceProperty = DependencyProperty.Register("ItemsSource", typeof(IEnumerable), typeof(DataSourceLocalDataProvider), new PropertyMetadata(null, new PropertyChangedCallback(
+        public static readonly DependencyProperty ItemsSourceProperty = DependencyProperty.Register(ItemsSourcePropertyName, typeof(IEnumerable), typeof(DataSourceLocalDataProvider), new PropertyMetadata(null, new PropertyChangedCallback(
             delegate(DependencyObject sender, DependencyPropertyChangedEventArgs e)
             {
-                ((DataSourceLocalDataProvider)sender).OnPropertyChanged("ItemsSource", e.OldValue, e.NewValue);
+                ((DataSourceLocalDataProvider)sender).OnPropertyChanged(ItemsSourcePropertyName, e.OldValue, e.NewValue);
             })));
 
         private Dictionary<string, FastReflectionHelper> _reflectionHelpers = new Dictionary<string, FastReflectionHelper>();
