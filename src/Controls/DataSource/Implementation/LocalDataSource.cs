@@ -37,7 +37,7 @@ namespace Infragistics.Controls.DataSource.Implementation
 				_dataProvider = value;
 				if (oldValue != _dataProvider)
 				{
-					this.OnPropertyUpdated("DataProvider", oldValue, _dataProvider);
+					this.OnPropertyUpdated(DataProviderPropertyName, oldValue, _dataProvider);
 				}
 			}
 		}
@@ -67,7 +67,7 @@ namespace Infragistics.Controls.DataSource.Implementation
 				_actualDataProvider = value;
 				if (oldValue != _actualDataProvider)
 				{
-					this.OnPropertyUpdated("ActualDataProvider", oldValue, _actualDataProvider);
+					this.OnPropertyUpdated(ActualDataProviderPropertyName, oldValue, _actualDataProvider);
 				}
 			}
 		}
@@ -95,7 +95,7 @@ namespace Infragistics.Controls.DataSource.Implementation
 
 				if (oldValue != _itemsSource)
 				{
-					this.OnPropertyUpdated("ItemsSource", oldValue, _itemsSource);
+					this.OnPropertyUpdated(ItemsSourcePropertyName, oldValue, _itemsSource);
 				}
 			}
 		}

@@ -132,25 +132,23 @@ namespace Infragistics.Controls.DataSource.Implementation
             {
                 return;
             }
-            int v01;
-            v01 = _source.ActualCount;
+            int count = _source.ActualCount;
             if (_filter == null)
             {
-                for (int v0 = 0; v0 < v01; v0++)
+                for (int i = 0; i < count; i++)
                 {
-                    _view.Add(_source.GetItemAtIndex(v0));
+                    _view.Add(_source.GetItemAtIndex(i));
                 }
 
             }
             else
             {
-                for (int v1 = 0; v1 < v01; v1++)
+                for (int i = 0; i < count; i++)
                 {
-                    object v2;
-                    v2 = _source.GetItemAtIndex(v1);
-                    if (_filter(v2))
+                    object item = _source.GetItemAtIndex(i);
+                    if (_filter(item))
                     {
-                        _view.Add(v2);
+                        _view.Add(item);
                     }
                 }
             }
@@ -209,9 +207,7 @@ namespace Infragistics.Controls.DataSource.Implementation
         {
             //this implies the sections are insorted order - else one should scan
             // to find the correct location
-            int sss;
-            sss = (section.SectionStartIndex + section.PinnedCount);
-            sss = InjectShiftedRowAtLocation(sss, targetRow);
+            int location = InjectShiftedRowAtLocation(section.SectionStartIndex + section.PinnedCount, targetRow);
             section.PinnedCount += 1;
             section.SectionEndIndex += 1;
             section.FirstRowDisplacement += 1;
@@ -219,7 +215,7 @@ namespace Infragistics.Controls.DataSource.Implementation
             {
                 _sectionMap.OffsetSucceedingSections(section, 1, 1);
             }
-            return sss;
+            return location;
         }
 
         private int InjectShiftedRowAtLocation(SectionData section, int location, object targetRow)
@@ -292,9 +288,8 @@ namespace Infragistics.Controls.DataSource.Implementation
                     DataSourceSpecialRow row = _view[index] as DataSourceSpecialRow;
                     if (_sortComparer != null)
                     {
-                        int c;
-                        c = _sortComparer.Compare(targetRow, row.TargetRow);
-                        if (c != 0 && c >= 0)
+                        int c = _sortComparer.Compare(targetRow, row.TargetRow);
+                        if (c > 0)
                         {
                             continue;
                         }
@@ -394,12 +389,12 @@ namespace Infragistics.Controls.DataSource.Implementation
             for (i = 0; i < _view.Count; i++)
             {
 
-                object ff = _view[i];
-                if (ff != null)
+                object item = _view[i];
+                if (item != null)
                 {
                     if (insertHeader)
                     {
-                        currRepresentative = ff;
+                        currRepresentative = item;
 
                         StartSection(i, currRepresentative, sectionNames);
                         if (ShouldEmitSectionHeaders)
@@ -412,7 +407,7 @@ namespace Infragistics.Controls.DataSource.Implementation
                     }
                     else
                     {
-                        if (comp.Compare(currRepresentative, ff) != 0)
+                        if (comp.Compare(currRepresentative, item) != 0)
                         {
                             //If Section Summaries are hooked up, inject here,
                             //we will treat section summaries as an altered footer over this
@@ -425,7 +420,7 @@ namespace Infragistics.Controls.DataSource.Implementation
                             }
 
                             EndSection(i - 1, currRepresentative, sectionNames);
-                            currRepresentative = ff;
+                            currRepresentative = item;
                             StartSection(i, currRepresentative, sectionNames);
 
                             if (ShouldEmitSectionFooters)
@@ -439,7 +434,7 @@ namespace Infragistics.Controls.DataSource.Implementation
                                 i += 1;
                             }
                         }
-                        currRepresentative = ff;
+                        currRepresentative = item;
                     }
                 }
 
