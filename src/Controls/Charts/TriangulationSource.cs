@@ -30,20 +30,16 @@ namespace Infragistics.Controls.Charts
 			Point p;
 			double[] xColumn = new double[count];
 			double[] yColumn = new double[count];
-			double xp = 0.0;
-			double yp = 0.0;
 
 			for (int i = 0; i < count; i++)
 			{
 				item = new TriangulationSourcePointRecord();
 				p = getXY(i);
-				xp = p.X; 
-				yp = p.Y;
 				item.Point = p;
 				item.Value = getValue(i);
 				points.Add(item);
-				xColumn[i] = xp;
-				yColumn[i] = yp;
+				xColumn[i] = p.X;
+				yColumn[i] = p.Y;
 			}
 
 			result.Points = points;

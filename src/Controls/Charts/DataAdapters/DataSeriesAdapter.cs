@@ -853,7 +853,7 @@ namespace Infragistics.Controls.Charts.DataAdapters
 		/// </summary>
 		private Stack<string> _parentTitles;
 		private string[] _includedProperties;
-		private string[] _excludedProeprties;
+		private string[] _excludedProperties;
 
 		#endregion // Members
 
@@ -891,7 +891,7 @@ namespace Infragistics.Controls.Charts.DataAdapters
 			_parentTitles = new Stack<string>();
 
 			_includedProperties = Owner.IncludedProperties;
-			_excludedProeprties = Owner.ExcludedProperties;
+			_excludedProperties = Owner.ExcludedProperties;
 		}
 		#endregion // Constructor
 		#region Properties
@@ -917,7 +917,7 @@ namespace Infragistics.Controls.Charts.DataAdapters
 		{
 			get
 			{
-				return _excludedProeprties;
+				return _excludedProperties;
 			}
 		}
 

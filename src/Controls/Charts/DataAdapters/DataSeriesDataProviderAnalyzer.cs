@@ -747,18 +747,18 @@ namespace Infragistics.Controls.Charts.DataAdapters
             for (int i = 0; i < provider.ActualCount; ++i)
             {
                 DateTime value;
-                object np = provider.GetItemValue(provider.GetItemAtIndex(i), propertyName);
-                if (np == null)
+                object rawValue = provider.GetItemValue(provider.GetItemAtIndex(i), propertyName);
+                if (rawValue == null)
                 {
                     value = DateTime.MinValue;
                 }
-                else if (np is DateTimeOffset)
+                else if (rawValue is DateTimeOffset)
                 {
-                    value = ((DateTimeOffset)np).UtcDateTime;
+                    value = ((DateTimeOffset)rawValue).UtcDateTime;
                 }
                 else
                 {
-                    value = Convert.ToDateTime(np);
+                    value = Convert.ToDateTime(rawValue);
                 }
                 if (set.Contains(value))
                 {
@@ -769,9 +769,9 @@ namespace Infragistics.Controls.Charts.DataAdapters
             return true;
         }
 
-        private double CoerceToDouble(object value_)
+        private double CoerceToDouble(object value)
         {
-            return Convert.ToDouble(value_);
+            return Convert.ToDouble(value);
         }
 
         private bool IsNumericPropertyDistinct(string propertyName, DataSourceSchemaPropertyType propertyType)
@@ -785,14 +785,14 @@ namespace Infragistics.Controls.Charts.DataAdapters
                 for (int i = 0; i < provider.ActualCount; ++i)
                 {
                     long value;
-                    object vn = provider.GetItemValue(provider.GetItemAtIndex(i), propertyName);
-                    if (vn == null)
+                    object rawValue = provider.GetItemValue(provider.GetItemAtIndex(i), propertyName);
+                    if (rawValue == null)
                     {
                         value = long.MinValue;
                     }
                     else
                     {
-                        value = Convert.ToInt64(vn);
+                        value = Convert.ToInt64(rawValue);
                     }
                     if (set.Contains(value))
                     {
@@ -809,14 +809,14 @@ namespace Infragistics.Controls.Charts.DataAdapters
                 for (int i = 0; i < provider.ActualCount; ++i)
                 {
                     double value;
-                    object vn = provider.GetItemValue(provider.GetItemAtIndex(i), propertyName);
-                    if (vn == null)
+                    object rawValue = provider.GetItemValue(provider.GetItemAtIndex(i), propertyName);
+                    if (rawValue == null)
                     {
                         value = double.NaN;
                     }
                     else
                     {
-                        value = this.CoerceToDouble(vn);
+                        value = this.CoerceToDouble(rawValue);
 
                     }
                     if (set.Contains(value))
@@ -833,14 +833,14 @@ namespace Infragistics.Controls.Charts.DataAdapters
                 for (int i = 0; i < provider.ActualCount; ++i)
                 {
                     decimal value;
-                    object vn = provider.GetItemValue(provider.GetItemAtIndex(i), propertyName);  
-                    if (vn == null)
+                    object rawValue = provider.GetItemValue(provider.GetItemAtIndex(i), propertyName);  
+                    if (rawValue == null)
                     {
                         value = Decimal.MinValue;
                     }
                     else
                     {
-                        value = Convert.ToDecimal(vn);
+                        value = Convert.ToDecimal(rawValue);
                     }
                     if (set.Contains(value))
                     {
