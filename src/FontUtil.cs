@@ -183,9 +183,9 @@ namespace Infragistics
             // One line's height is the font size scaled by the family's LineSpacing; for example,
             // size 10 with LineSpacing 1.2 gives 12.
             double lineHeight = size * fontInfo.FontFamily.LineSpacing;
-            // Despite its name, this holds a height. It starts at one line height, so even an
-            // empty label measures one line, and it grows by lineHeight at each wrap.
-            double lineCount = lineHeight;
+            // It starts at one line height, so even an empty label measures one line, and it
+            // grows by lineHeight at each wrap.
+            double totalHeight = lineHeight;
 
             GlyphTypeface glyphTypeFace;
             typeFace.TryGetGlyphTypeface(out glyphTypeFace);
@@ -216,7 +216,7 @@ namespace Infragistics
 
                     // A single character missing from the font's glyph map abandons the glyph
                     // arithmetic for the whole label, not just for this word.
-                    if (glyphTypeFace != null && true == glyphTypeFace.CharacterToGlyphMap.ContainsKey(ch))
+                    if (glyphTypeFace != null && glyphTypeFace.CharacterToGlyphMap.ContainsKey(ch))
                     {
                         glyphIndex = glyphTypeFace.CharacterToGlyphMap[word[i]];
                         charWidth = glyphTypeFace.AdvanceWidths[glyphIndex] * size;
@@ -237,7 +237,7 @@ namespace Infragistics
                         };
                         // Measuring with the given width and unbounded height makes WPF wrap the
                         // whole label and report its full wrapped height. That height is returned
-                        // at once, instead of lineCount.
+                        // at once, instead of totalHeight.
                         t.Measure(new Size(width, double.PositiveInfinity));
                         return t.DesiredSize.Height;
                     }
@@ -251,7 +251,7 @@ namespace Infragistics
                 // word opens a second line and 24 is returned.
                 if (currentWidth + spaceWidth + wordWidth > width)
                 {
-                    lineCount += lineHeight;
+                    totalHeight += lineHeight;
                     // A new line starts with the word alone, so a word wider than width still
                     // counts as one line.
                     currentWidth = wordWidth;
@@ -262,7 +262,7 @@ namespace Infragistics
                 }
             }
 
-            return lineCount;
+            return totalHeight;
         }
 
         /// <summary>

@@ -222,8 +222,7 @@ namespace Infragistics
                     dy -= rc.Height;
             }
 
-            double dd2 = dx * dx + dy * dy;
-            return dd2;
+            return dx * dx + dy * dy;
         }
 
         /// <summary>
