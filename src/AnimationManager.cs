@@ -225,7 +225,7 @@ namespace Infragistics
                     state.IsCompleting = isCompleting;
 
                     // from 0 to 1 as a % of the duration for easing
-                    double fraction = state.Duration == 0 ? 1 : (double)elapsedMilliseconds/ (double) state.Duration;
+                    double fraction = state.Duration == 0 ? 1 : (double)elapsedMilliseconds / state.Duration;
                     // With 150 of 300 ms elapsed the raw fraction is 0.5, and the easing function
                     // maps it, for instance to 0.5 for a linear easing.
                     fraction = state.Easing(fraction);
