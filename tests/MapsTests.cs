@@ -50,8 +50,8 @@ namespace DataVisualization.Tests
 		{
 			var shp = new BinaryReader(new MemoryStream(Shp()));
 			var dbf = new BinaryReader(new MemoryStream(Dbf()));
-			var header = ShapeFileUtil.ReadHeader(shp, dbf);
-			var record = ShapeFileUtil.ReadShape(header, shp, dbf);
+			var header = ShapefileUtil.ReadHeader(shp, dbf);
+			var record = ShapefileUtil.ReadShape(header, shp, dbf);
 
 			Assert.Equal(new Rect(1, 2, 2, 2), header.Bounds);
 			Assert.Equal(new[] { new Point(1, 2), new Point(3, 4) }, record.Points[0]);

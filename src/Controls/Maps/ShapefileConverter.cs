@@ -200,13 +200,13 @@ namespace Infragistics.Controls.Maps
         private void ParseShapes(BinaryReader shpReader, BinaryReader dbfReader)
         {
             Records.Clear();
-            ShapeHeader = ShapeFileUtil.ReadHeader(shpReader, dbfReader);
+            ShapeHeader = ShapefileUtil.ReadHeader(shpReader, dbfReader);
             WorldRect = ShapeHeader.Bounds;
             var curPos = shpReader.BaseStream.Position;
             var end = shpReader.BaseStream.Length;
             while (curPos < end)
             {
-                ShapefileRecord row = ShapeFileUtil.ReadShape(ShapeHeader, shpReader, dbfReader);
+                ShapefileRecord row = ShapefileUtil.ReadShape(ShapeHeader, shpReader, dbfReader);
                 Records.Add(row);
                 curPos = shpReader.BaseStream.Position;
                 end = shpReader.BaseStream.Length;

@@ -8,7 +8,7 @@ using System.Windows;
 
 namespace Infragistics.Controls.Maps
 {
-    internal static class ShapeFileUtil
+    internal static class ShapefileUtil
     {
         private static Dictionary<char, XBaseDataType> dbfBaseDataTypes;
 
@@ -17,7 +17,7 @@ namespace Infragistics.Controls.Maps
             Header h = new Header();
 
             // Read shp header first
-            if (ShapeFileUtil.swap(shpReader.ReadInt32()) != 9994)
+            if (ShapefileUtil.swap(shpReader.ReadInt32()) != 9994)
             {
                 throw new Exception("Corrupt Shp file - incorrect file code");
             }
@@ -26,7 +26,7 @@ namespace Infragistics.Controls.Maps
             shpReader.ReadInt32();
             shpReader.ReadInt32();
             shpReader.ReadInt32();
-            ShapeFileUtil.swap(shpReader.ReadInt32());
+            ShapefileUtil.swap(shpReader.ReadInt32());
             shpReader.ReadInt32();
             h.ShapeType = (ShapeType)shpReader.ReadInt32();
             Point xyMin = new Point();
@@ -124,8 +124,8 @@ namespace Infragistics.Controls.Maps
         public static ShapefileRecord ReadShape(Header shapeHeader, BinaryReader shpReader, BinaryReader dbfReader)
         {
             // record number and content length are stored big-endian
-            var recordNumber = ShapeFileUtil.swap(shpReader.ReadInt32());
-            var contentLength = ShapeFileUtil.swap(shpReader.ReadInt32());
+            var recordNumber = ShapefileUtil.swap(shpReader.ReadInt32());
+            var contentLength = ShapefileUtil.swap(shpReader.ReadInt32());
 
             var recordType = (ShapeType)shpReader.ReadInt32();
             ShapefileRecord row = null;
@@ -219,7 +219,7 @@ namespace Infragistics.Controls.Maps
             return row;
         }
 
-        private static void FlattenFieldOnRow(ShapefileRecord row_, string property_, object val_)
+        private static void FlattenFieldOnRow(ShapefileRecord row, string property, object value)
         {
         }
 
@@ -455,7 +455,7 @@ namespace Infragistics.Controls.Maps
             dbfBaseDataTypes['+'] = XBaseDataType.AutoIncrement;
         }
 
-        static ShapeFileUtil()
+        static ShapefileUtil()
         {
             InitDataTypes();
         }
