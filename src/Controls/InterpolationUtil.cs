@@ -74,7 +74,7 @@ namespace Infragistics.Controls
 
                 for (int contourIndex = numMaxPoints; contourIndex < numMinPoints; contourIndex++)
                 {
-                    interpolatedPoints[contourIndex] = (interpolatedPoints[contourIndex] = new Point(minPoints[contourIndex].X * q + onePastLastMaxPoint.X * p, minPoints[contourIndex].Y * q + onePastLastMaxPoint.Y * p));
+                    interpolatedPoints[contourIndex] = new Point(minPoints[contourIndex].X * q + onePastLastMaxPoint.X * p, minPoints[contourIndex].Y * q + onePastLastMaxPoint.Y * p);
                 }
             }
 

@@ -117,9 +117,9 @@ namespace Infragistics.Controls
             {
                 throw new InvalidOperationException("SyncableObservableCollection has no Compare function provided.");
             }
-            foreach (var T1item in list)
+            foreach (var listItem in list)
             {
-                if (Compare(T1item, item))
+                if (Compare(listItem, item))
                 {
                     return true;
                 }

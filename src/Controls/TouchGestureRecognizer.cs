@@ -636,7 +636,7 @@ namespace Infragistics.Controls
 		{
 			TouchVelocityReading vel = _tracker.GetVelocity(GetCurrentTime());
 
-			if (vel.X > 5 || vel.X < -5 || vel.Y > 5 || vel.Y < -5)
+			if (vel.X > TouchVelocityTracker.MinimumMovement || vel.X < -TouchVelocityTracker.MinimumMovement || vel.Y > TouchVelocityTracker.MinimumMovement || vel.Y < -TouchVelocityTracker.MinimumMovement)
 			{
 				if (CurrentState == TouchGestureState.None)
 				{
