@@ -142,8 +142,8 @@ namespace Infragistics.Controls.Maps
 
             if (e.Property == LevelOfDetailProperty)
             {
-                source.ImageWidth = (long)(Math.Pow(2, source.LevelOfDetail -1) * 256);
-                source.ImageHeight = (long)(Math.Pow(2, source.LevelOfDetail -1) * 256);
+                source.ImageWidth = (long)(Math.Pow(2, source.LevelOfDetail -1) * source.TileWidth);
+                source.ImageHeight = (long)(Math.Pow(2, source.LevelOfDetail -1) * source.TileHeight);
             }
 
             if (e.Property == IsMapPublicProperty)
