@@ -474,19 +474,19 @@ namespace Infragistics.Controls.DataSource
 					if (leftVal == null)
 					{
 						// always flip the logic when comparing to null
-						int flipper = GetNumericType(rightVal, rightVal) != null ? toCompareRight.CompareTo(System.Convert.ChangeType(0, rightVal.GetType())) : 1;
-						if (flipper == 0)
+						int reversedComparison = GetNumericType(rightVal, rightVal) != null ? toCompareRight.CompareTo(System.Convert.ChangeType(0, rightVal.GetType())) : 1;
+						if (reversedComparison == 0)
 						{
 							returnedVal = 1;
 						}
 						else
 						{
 							returnedVal = 1;
-							if (flipper == 0)
+							if (reversedComparison == 0)
 							{
 								returnedVal = 0;
 							}
-							if (flipper > 0)
+							if (reversedComparison > 0)
 							{
 								returnedVal = -1;
 							}
@@ -498,14 +498,14 @@ namespace Infragistics.Controls.DataSource
 						// comparable. The sign is then reversed so returnedVal still reads as left
 						// relative to right. If right.CompareTo(left) returns 1, returnedVal
 						// becomes -1 and LessThan is true.
-						int crap = toCompareRight.CompareTo(leftVal);
+						int reversedComparison = toCompareRight.CompareTo(leftVal);
 						// -1 means it's actually greater
 						returnedVal = 1;
-						if (crap == 0)
+						if (reversedComparison == 0)
 						{
 							returnedVal = 0;
 						}
-						if (crap > 0)
+						if (reversedComparison > 0)
 						{
 							returnedVal = -1;
 						}
@@ -550,14 +550,14 @@ namespace Infragistics.Controls.DataSource
 						}
 						else
 						{
-							int late = stringright.CompareTo(stringleft);
+							int reversedComparison = stringright.CompareTo(stringleft);
 							// -1 means it's actually greater
 							returnedVal = 1;
-							if (late == 0)
+							if (reversedComparison == 0)
 							{
 								returnedVal = 0;
 							}
-							if (late > 0)
+							if (reversedComparison > 0)
 							{
 								returnedVal = -1;
 							}
