@@ -269,15 +269,15 @@ namespace Infragistics.Controls.DataSource.Implementation
         private int InjectSortedShiftedRow(SectionData section, object targetRow, int pinnedKeyIndex)
         {
             //we have to start at the section start and find the spot among the 
-            // pinne rows as defined by either comparators or location in _pinnedKeys
+            // pinned rows as defined by either comparators or location in _pinnedKeys
             // if the sort comparer is null.
-            int id = -1;
+            int location = -1;
             if (pinnedKeyIndex != -1)
             {
                 int pinnedStart = section.SectionStartIndex;
                 int pinnedEnd = pinnedStart + section.PinnedCount;
 
-                bool shifed = false;
+                bool shifted = false;
                 for (int i = pinnedStart; i < pinnedEnd; i++)
                 {
                     var index = i;
@@ -295,28 +295,28 @@ namespace Infragistics.Controls.DataSource.Implementation
                         }
                         else
                         {
-                            id = InjectShiftedRowAtLocation(section, i, targetRow);
-                            shifed = true;
+                            location = InjectShiftedRowAtLocation(section, i, targetRow);
+                            shifted = true;
                             break;
                         }
 
                     }
                     else
                     {
-                        int ii = -1;
-                        for (int ij = 0; ij < _pinnedKeys.Count; ij++)
+                        int rowKeyIndex = -1;
+                        for (int keyIndex = 0; keyIndex < _pinnedKeys.Count; keyIndex++)
                         {
-                            if (PrimaryKeyComparer.CompareToKey(row.TargetRow, _pinnedKeys[ij]) == 0)
+                            if (PrimaryKeyComparer.CompareToKey(row.TargetRow, _pinnedKeys[keyIndex]) == 0)
                             {
 
-                                ii = ij;
+                                rowKeyIndex = keyIndex;
                                 break;
                             }
                         }
-                        if (ii > pinnedKeyIndex)
+                        if (rowKeyIndex > pinnedKeyIndex)
                         {
-                            id = InjectShiftedRowAtLocation(section, i, targetRow);
-                            shifed = true;
+                            location = InjectShiftedRowAtLocation(section, i, targetRow);
+                            shifted = true;
                             break;
 
                         }
@@ -324,15 +324,15 @@ namespace Infragistics.Controls.DataSource.Implementation
                     }
 
                 }
-                if (!shifed)
+                if (!shifted)
                 {
 
                     //if it didn't go in anywhere put it at the end of the section
-                    id = InjectShiftedRowAtEnd(section, targetRow,true);
-                    shifed = true;
+                    location = InjectShiftedRowAtEnd(section, targetRow,true);
+                    shifted = true;
                 }
             }
-            return id;
+            return location;
         }
         /// <summary>
         /// Gets the sections of the view.
